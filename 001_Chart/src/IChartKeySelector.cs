@@ -1,0 +1,10 @@
+namespace Chart
+{
+	/// <summary>
+	/// Supplies the chart key ids currently chosen.
+	/// </summary>
+	public interface IChartKeySelector
+	{
+		ChartKeyId[] GetChartKeyIds();
+	}
+}

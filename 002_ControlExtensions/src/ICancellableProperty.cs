@@ -1,0 +1,6 @@
+namespace ControlExtensions;
+
+public interface ICancellableProperty
+{
+    void BackToPrevious();
+}

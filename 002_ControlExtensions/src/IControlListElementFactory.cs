@@ -1,0 +1,10 @@
+namespace ControlExtensions;
+
+public interface IControlListElementFactory<T>
+{
+    T CreateCopy(int index, T source);
+
+    T CreateNew(int index, T currentLast);
+
+    T CreateDefault(int index);
+}

@@ -1,0 +1,11 @@
+using System;
+using System.Windows.Controls;
+
+namespace ControlExtensions;
+
+public interface IMenuItemFactory
+{
+    MenuItem CreateMenuItem();
+
+    IDisposable BindMenu(MenuItem menu);
+}

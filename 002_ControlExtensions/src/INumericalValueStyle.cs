@@ -1,0 +1,7 @@
+namespace ControlExtensions;
+
+public interface INumericalValueStyle
+{
+    double Round(double targetValue);
+    string ValueToString(double value);
+}

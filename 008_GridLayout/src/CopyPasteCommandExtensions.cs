@@ -1,0 +1,33 @@
+using System;
+using System.Reactive.Disposables;
+using System.Reactive.Linq;
+using System.Windows;
+using System.Windows.Input;
+
+namespace GridLayout;
+
+public static class CopyPasteCommandExtensions
+{
+    /// <summary>
+    /// 貼り付けイベント処理を横取りするイベントを発行します
+    /// </summary>
+    /// <param name="pasteText">貼り付けるのを横取りするイベント。 true を返すと貼り付けが完了したとみなしてイベントを横取りします。false を返すと通常どおり貼り付けられます。 </param>
+    public static IDisposable HookPasteEvent(this UIElement control, Func<string, bool> pasteText)
+    {
+        // A preview CanExecute handler sees the paste before the control does; setting Handled
+        // stops the default paste.
+        CanExecuteRoutedEventHandler canExecute = (_, args) =>
+        {
+            if (args.Command == ApplicationCommands.Paste)
+            {
+                args.Handled = pasteText(Clipboard.GetText());
+            }
+        };
+        CommandManager.AddPreviewCanExecuteHandler(control, canExecute);
+        return Disposable.Create(() =>
+        {
+            // The same delegate instance must be passed to remove the handler.
+            CommandManager.RemovePreviewCanExecuteHandler(control, canExecute);
+        });
+    }
+}

@@ -1,0 +1,47 @@
+using ControlExtensions;
+using FolderTree;
+using ReactiveUtility;
+using System;
+using System.Linq;
+using System.Reactive.Disposables;
+using System.Reactive.Linq;
+
+namespace ImageDebugger
+{
+	public static class FolderTreeSynchronizer
+	{
+		public static IDisposable BindSynchronizeFolderTreeSelection(FolderTreeProperty[] folderTreeProperties, FileViewProperty fileViewProperty)
+		{
+			var lockScope = new LockScope();
+			return new CompositeDisposable(
+				folderTreeProperties.Select(p1 =>
+				{
+					// Skip(1) drops the first value, so binding does not overwrite other folders'
+					// saved selections.
+					return p1.SelectedItems.ValueChangedAsObservable()
+						.Skip(1)
+						.Where(_ => !lockScope.Lock)
+						.Where(_ => fileViewProperty.Synchronize.Value)
+						.SubscribeWithCatch((p1S) =>
+						{
+							// The shared lock stops the selections set below from being
+							// re-broadcast to the other folders.
+							using (lockScope.CreateLockScope())
+							{
+								foreach (var p2 in folderTreeProperties.Where(p => !p.Equals(p1)))
+								{
+									// Matching is by Header only. Duplicate headers in the
+									// selection throw, and only nodes visible under the target's
+									// current filter can become selected.
+									var p1SDictionary = p1S.ToDictionary(s => s.Header, s => s);
+									var result = p2.FilteredItems.Value.Where(p => p1SDictionary.ContainsKey(p.Header)).ToArray();
+									p2.SelectedItems.SetValue(result);
+								}
+							}
+
+						});
+				})
+			);
+		}
+	}
+}

@@ -1,0 +1,14 @@
+using System.Windows.Controls;
+
+namespace ImageDebugger;
+
+public partial class SingleViewImage : UserControl
+{
+    /// <summary>
+    /// Empty placeholder view with no bindings.
+    /// </summary>
+    public SingleViewImage()
+    {
+        InitializeComponent();
+    }
+}
