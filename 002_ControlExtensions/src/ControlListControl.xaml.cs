@@ -3,7 +3,6 @@ using System.Reactive.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using ReactiveUtility;
-using Wpf.Reactive;
 
 namespace ControlExtensions;
 

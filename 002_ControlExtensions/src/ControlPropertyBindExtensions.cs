@@ -5,7 +5,6 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives.Reactive;
 using System.Windows.Controls.Reactive;
 using ReactiveUtility;
-using Wpf.Reactive;
 
 namespace ControlExtensions;
 

@@ -4,7 +4,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Reactive;
 using ReactiveUtility;
-using Wpf.Reactive;
 
 namespace ControlExtensions;
 
@@ -12,7 +11,7 @@ public static class GridSplitBinder
 {
 	//Row
 	public static IDisposable BindGridRowSplit(
-		IReactiveProperty<GridSplitRatio> splitRatio,
+		this IReactiveProperty<GridSplitRatio> splitRatio,
 		IReadonlyReactiveProperty<bool> firstRowVisible,
 		IReadonlyReactiveProperty<bool> secondRowVisible,
 		Grid grid,
@@ -29,7 +28,7 @@ public static class GridSplitBinder
 	
 	//Column
 	public static IDisposable BindGridColumnSplit(
-		IReactiveProperty<GridSplitRatio> splitRatio,
+		this IReactiveProperty<GridSplitRatio> splitRatio,
 		IReadonlyReactiveProperty<bool> firstRowVisible,
 		IReadonlyReactiveProperty<bool> secondRowVisible,
 		Grid grid,

@@ -2,13 +2,6 @@ using System.Globalization;
 
 namespace ControlExtensions;
 
-public interface INumericalValueStyle
-{
-    double Round(double targetValue);
-
-    string ValueToString(double value);
-}
-
 /// <summary>
 /// Formats and rounds to a fixed number of decimal places; F2 shows 1.5 as "1.50".
 /// </summary>

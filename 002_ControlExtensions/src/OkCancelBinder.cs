@@ -7,11 +7,6 @@ using System.Windows.Reactive;
 
 namespace ControlExtensions;
 
-public interface ICancellableProperty
-{
-    void BackToPrevious();
-}
-
 public static class OkCancelBinder
 {
     /// <summary>

@@ -6,13 +6,6 @@ using ReactiveUtility;
 
 namespace ControlExtensions;
 
-public interface IMenuItemFactory
-{
-    MenuItem CreateMenuItem();
-
-    IDisposable BindMenu(MenuItem menu);
-}
-
 public class SelectableMenuItemFactory : IMenuItemFactory
 {
     private readonly IReadonlyReactiveProperty<string> _header;

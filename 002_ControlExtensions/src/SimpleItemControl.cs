@@ -1,7 +1,6 @@
 using System.Reactive.Linq;
 using System.Windows.Controls;
 using ReactiveUtility;
-using Wpf.Reactive;
 
 namespace ControlExtensions;
 

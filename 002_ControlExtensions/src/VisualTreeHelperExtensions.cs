@@ -22,4 +22,17 @@ public static class VisualTreeHelperExtensions
         }
         return false;
     }
+
+    /// <summary>
+    /// The node itself or its nearest parent in the visual tree that is a <typeparamref name="T"/>.
+    /// </summary>
+    public static T? FindAncestor<T>(this DependencyObject hit) where T : DependencyObject
+    {
+        for (DependencyObject? obj = hit; obj != null; obj = VisualTreeHelper.GetParent(obj))
+        {
+            if (obj is T found)
+                return found;
+        }
+        return null;
+    }
 }

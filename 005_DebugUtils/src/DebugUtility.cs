@@ -27,6 +27,14 @@ namespace DebugUtils
         }
 
         /// <summary>
+        /// 呼び出し元の情報を付けてメッセージを出力します
+        /// </summary>
+        public static void DebugLog(string message)
+        {
+            Trace.WriteLine(FormatMessage(new StackFrame(1, true), message));
+        }
+
+        /// <summary>
         /// ファイナライザーから呼ばれていることを通知
         /// </summary>
         public static void UnexpectedFinalizeCall(Type type, object constructStackTrace)

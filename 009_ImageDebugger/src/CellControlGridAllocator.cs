@@ -7,7 +7,6 @@ using DataGridReport;
 using GridLayout;
 using ImageDebuggerResource.Properties;
 using ReactiveUtility;
-using Wpf.Reactive;
 
 namespace ImageDebugger
 {

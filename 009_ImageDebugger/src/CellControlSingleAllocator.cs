@@ -10,7 +10,6 @@ using ControlExtensions;
 using DataGridReport;
 using ImageDebuggerResource.Properties;
 using ReactiveUtility;
-using Wpf.Reactive;
 
 namespace ImageDebugger
 {

@@ -1,0 +1,7 @@
+namespace ControlExtensions;
+
+public interface ISingleSelect<TItem>
+where TItem : class
+{
+    TItem Setting { get; }
+}

@@ -1,0 +1,16 @@
+using System.Reactive.Linq;
+using System.Windows;
+using System.Windows.Controls;
+
+namespace System.Windows.Controls.Primitives.Reactive;
+
+/// <summary>
+/// Each method returns a cold observable: the handler is attached when a subscriber arrives and
+/// detached when that subscription is disposed.
+/// </summary>
+public static class ToggleButtonEventExtensions
+{
+    public static IObservable<System.Reactive.EventPattern<RoutedEventArgs>> CheckedAsObservable(this ToggleButton source) => Observable.FromEventPattern<RoutedEventHandler, RoutedEventArgs>(h => source.Checked += h, h => source.Checked -= h);
+
+    public static IObservable<System.Reactive.EventPattern<RoutedEventArgs>> UncheckedAsObservable(this ToggleButton source) => Observable.FromEventPattern<RoutedEventHandler, RoutedEventArgs>(h => source.Unchecked += h, h => source.Unchecked -= h);
+}
