@@ -15,8 +15,8 @@ public static class PopUpBinder
     /// Clicking the toggle opens the popup; while open the button ignores hits so a click cannot
     /// reopen or toggle it.
     /// </summary>
-    public static IDisposable BindToggleButtonAndPopUp(ToggleButton toggleButton, Popup popUp,
-        IReadonlyReactiveProperty<bool>? toggleProperty)
+    public static IDisposable BindToggleButtonAndPopUp(this ToggleButton toggleButton, Popup popUp,
+        IReadonlyReactiveProperty<bool>? toggleProperty = null)
     {
         var lockScope = new LockScope();
         return new CompositeDisposable(
@@ -52,7 +52,7 @@ public static class PopUpBinder
     /// Runs bind on each open and disposes its result on close or on dispose; bind gets a subject
     /// whose OnNext closes the popup.
     /// </summary>
-    public static IDisposable BindPopUpOpenClose(Popup popUp,
+    public static IDisposable BindPopUpOpenClose(this Popup popUp,
         PopUpKeyBindControls popUpKeyBindControls,
         Func<Subject<Unit>, IDisposable> bind)
     {

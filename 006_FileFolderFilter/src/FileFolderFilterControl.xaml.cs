@@ -8,6 +8,7 @@ using System.Reactive.Linq;
 using System.Reactive.Subjects;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Controls.Primitives.Reactive;
 using ControlExtensions;
 using ReactiveUtility;
 using TextFilter;

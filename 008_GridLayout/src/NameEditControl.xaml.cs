@@ -59,7 +59,7 @@ namespace GridLayout
         /// Focus is set before the caret so the caret position applies to the focused box; null
         /// leaves the caret where focus puts it.
         /// </summary>
-        public void FocusText(int? caretIndex)
+        public void FocusText(int? caretIndex = null)
         {
             TextBoxName.Focus();
             if (caretIndex.HasValue)
