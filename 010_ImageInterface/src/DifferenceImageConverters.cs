@@ -56,7 +56,7 @@ public static class DifferenceImageConverters
         {
             // Each channel's zero mask is computed first, then they are ANDed together, starting
             // from the first two channels.
-            Cv2.Compare(split[i], 0, allEqualMask[i], CmpType.EQ);
+            Cv2.Compare(split[i], 0, allEqualMask[i], CmpTypes.EQ);
         }
 
         Cv2.BitwiseAnd(allEqualMask[0], allEqualMask[1], resultMask);
@@ -87,7 +87,7 @@ public static class DifferenceImageConverters
         public MatWrapper CreateAllZeroMask()
         {
             var result = new MatWrapper();
-            Cv2.Compare(_diffFloat.Mat, 0, result.Mat, CmpType.EQ);
+            Cv2.Compare(_diffFloat.Mat, 0, result.Mat, CmpTypes.EQ);
             return result;
         }
     }

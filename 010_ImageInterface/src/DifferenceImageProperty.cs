@@ -119,9 +119,9 @@ public class DifferenceImageProperty : IRenderImageProperty, IDisposable
         // and no gradation runs.
         using var diffNegativeMap = new Mat(_diffFloat1ChImage.Size(), MatType.CV_8UC1, Scalar.Black);
 
-        Cv2.Compare(_diffFloat1ChImage.Mat, 0, differenceImagePositiveMask, CmpType.GT);
-        Cv2.Compare(_diffFloat1ChImage.Mat, 0, differenceImageNegativeMask, CmpType.LT);
-        Cv2.Compare(_diffFloat1ChImage.Mat, 0, differenceImageAllZeroMask, CmpType.EQ); // 差が0である領域のマスク
+        Cv2.Compare(_diffFloat1ChImage.Mat, 0, differenceImagePositiveMask, CmpTypes.GT);
+        Cv2.Compare(_diffFloat1ChImage.Mat, 0, differenceImageNegativeMask, CmpTypes.LT);
+        Cv2.Compare(_diffFloat1ChImage.Mat, 0, differenceImageAllZeroMask, CmpTypes.EQ); // 差が0である領域のマスク
 
         _differenceMappedImage.Mat.SetTo(Scalar.White, differenceImagePositiveMask);
         _differenceMappedImage.Mat.SetTo(Scalar.Black, differenceImageNegativeMask);

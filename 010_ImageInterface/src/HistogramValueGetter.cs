@@ -16,7 +16,7 @@ public static class HistogramValueGetter
         return new HistogramValues(histogramRange, stepValues);
     }
 
-    public static HistogramStepValue[] GetHistogramStepValues(Mat oneChannelImage, HistogramRange histogramRange)
+    public static HistogramStepValue[] GetHistogramStepValues(this Mat oneChannelImage, HistogramRange histogramRange)
     {
         var binStarts = histogramRange.GetBinStarts();
         int binCount = binStarts.Length;

@@ -17,6 +17,18 @@ public class ImageRangeProperty : IDisposable
     private readonly SynchronizeCommand<Range<double>> _synchronizeRange;
     private readonly SynchronizeCommand<Unit> _synchronizeRangeReset;
 
+    /// <summary>
+    /// Starts from the range saved for the file when there is one, else from the image type's
+    /// default range.
+    /// </summary>
+    public ImageRangeProperty(IImageTypeConverter imageTypeConverter, ImageFileRangeSetting? previousRange)
+    {
+        _defaultRange = imageTypeConverter.ImageBitsConverter.GetDefaultRange();
+        _range = new ReactiveProperty<Range<double>>(previousRange?.Range ?? _defaultRange.Range);
+        _synchronizeRange = new SynchronizeCommand<Range<double>>(ChangeRange);
+        _synchronizeRangeReset = new SynchronizeCommand<Unit>(OnSynchronizeRangeReset);
+    }
+
     public Range<double> DefaultRange
     {
         get { return _defaultRange.Range; }
