@@ -12,7 +12,7 @@ public static class ImageProcessComparisonFunctions
     [ImageProcess("ImageProcess_Method_Compare", "ImageProcess_Parameter_Value")]
     public static MatWrapper CompareWithValue(MatWrapper source,
         [ImageNumericParameter(0)] double value,
-        [ImageEnumParameter(CmpType.EQ)] CmpType comparisonType)
+        [ImageEnumParameter(CmpTypes.EQ)] CmpTypes comparisonType)
     {
         var result = new Mat();
         Cv2.Compare(source.Mat, value, result, comparisonType);
@@ -24,7 +24,7 @@ public static class ImageProcessComparisonFunctions
     /// </summary>
     [ImageProcess("ImageProcess_Method_Compare", "ImageProcess_Parameter_Image")]
     public static MatWrapper CompareWithImage(MatWrapper source, MatWrapper target,
-        [ImageEnumParameter(CmpType.EQ)] CmpType comparisonType)
+        [ImageEnumParameter(CmpTypes.EQ)] CmpTypes comparisonType)
     {
         Mat result = new();
         Cv2.Compare(source.Mat, target.Mat, result, comparisonType);

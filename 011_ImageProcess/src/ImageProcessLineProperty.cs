@@ -17,7 +17,7 @@ public class ImageProcessLineProperty : IDisposable
         _returnValue = variableList.GetVariable(source.ReturnVariableId);
         // Rebuilt each time the method changes; the first build reuses the saved parameters from
         // source, later builds reuse the settings of the parameters being replaced.
-        _parameters = _imageProcessMethod.ToReadonlyReactivePropertyForDisposable((method, previous) =>
+        _parameters = _imageProcessMethod.ToReadonlyReactivePropertyForDisposable<ImageProcessMethod, DisposableList<ImageProcessParameterProperty>>((method, previous) =>
         {
             var previousSource = previous is null
                 ? source.Parameters

@@ -32,7 +32,7 @@ public static class ImageProcessNormalizeFunctions
         Cv2.MatchTemplate(matchTarget.Mat, checkRegion, result, method, null);
         // Takes the maximum location. That suits the default CCoeffNormed; for the SqDiff modes
         // the best match is the minimum.
-        Cv2.MinMaxLoc(result, out _, out var location);
+        Cv2.MinMaxLoc(result, out Point _, out var location);
         // Centred offset of the region. For example, a 640-wide target and a 100-wide region give
         // (640-100)/2 = 270, with integer division.
         var targetCheckRegionLeft = (matchTarget.Width - checkRegion.Width) / 2;

@@ -29,10 +29,9 @@ public class ImageProcessParameterValueSettingRoiDecider : IImageProcessParamete
     public string GetCodeName(ImageProcessVariableListSource variables, bool isReference)
     {
         // The generated constructor call is named by the runtime type, so renaming a decider class
-        // changes the emitted code. It uses ToParameterDisplay, while the display string uses
-        // ToParameterCode.
+        // changes the emitted code. ToParameterCode keeps the invariant decimal point.
         return
-            $"new {_roiDecider.GetType().Name}({ParameterCodeGetter.ToParameterDisplay(_roiDecider.GetParameters())})";
+            $"new {_roiDecider.GetType().Name}({ParameterCodeGetter.ToParameterCode(_roiDecider.GetParameters())})";
     }
 
     public IImageProcessParameterRoiDecider RoiDecider => _roiDecider;

@@ -15,7 +15,7 @@ namespace ImageProcess
         /// 行列として第一操作画像入力、第二操作画像入力は順序を問わない。
         /// </param>
         public static T[] GetSelectableVariables<T>(
-            IEnumerable<T> source,
+            this IEnumerable<T> source,
             T[] exclude,
             string variableType,
             ImageProcessVariableId[] variableOrder,

@@ -1,6 +1,6 @@
 using OpenCvSharp;
 
-namespace ImageProcess.Tasks
+namespace ImageProcess
 {
     /// <summary>
     /// Names follow the OpenCV depth constants.
