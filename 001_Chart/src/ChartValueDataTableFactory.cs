@@ -90,7 +90,7 @@ public static class ChartValueDataTableFactory
         var j = 0;
         foreach (var sameFileNameValueses1 in sameFileNameValueses)
         {
-            rowT[j] = Resources.Text_FileName;
+            rowT[j] = ImageDebuggerResource.Properties.Resources.Text_FileName;
             j++;
             foreach (var chartSeriesSet in sameFileNameValueses1.Values)
             {

@@ -16,5 +16,18 @@ namespace Chart
 				.Where(l => l != LineStyle.Automatic && l != LineStyle.None)
 				.ToArray();
 		}
+
+		/// <summary>
+		/// Custom is left out, as it draws nothing without an outline of its own; None comes first,
+		/// so the first data key is a plain line. Every marker has OxyPlot's default size of 3.
+		/// </summary>
+		public static MarkerStyles[] EnumerateMarkerStyles()
+		{
+			return System.Enum.GetValues(typeof(MarkerType))
+				.Cast<MarkerType>()
+				.Where(m => m != MarkerType.Custom)
+				.Select(m => new MarkerStyles(m, 3))
+				.ToArray();
+		}
 	}
 }
