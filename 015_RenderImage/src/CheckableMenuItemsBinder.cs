@@ -13,8 +13,8 @@ public static class CheckableMenuItemsBinder
     /// checked.
     /// </summary>
     public static IDisposable BindCheckableMenuItems<T>(
-        IReactiveProperty<T> property,
-        IEnumerable<(MenuItem, T)> items)
+        this IReactiveProperty<T> property,
+        params IEnumerable<(MenuItem, T)> items)
         where T : class
     {
         var lockScope = new LockScope();

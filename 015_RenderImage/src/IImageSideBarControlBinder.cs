@@ -13,7 +13,7 @@ namespace RenderImage;
 /// </summary>
 public interface IImageSideBarControlBinder
 {
-    (UIElement control, IDisposable binder) CreateControlAndBind(ImageFileProperty selectedFile,
+    (UIElement control, IDisposable ControlBind) CreateControlAndBind(ImageFileProperty selectedFile,
         IReadonlyReactiveProperty<ImageCoreProperties> selectedImage, ImageFileProperties imageFileProperties,
         ImageFileViewProperties imageFileViewProperties, IImageSideBarControlSetting[] showSettings, SideBarLayoutSelector layoutSelector);
 

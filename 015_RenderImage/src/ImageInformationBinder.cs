@@ -13,7 +13,7 @@ namespace RenderImage
         /// disposing it releases the draw binding and that property together.
         /// </summary>
         public static IDisposable BindHistogram(
-            IImageRoiSelector roiSelector,
+            this IImageRoiSelector roiSelector,
             ImageHistogramProperty histogramProperty,
             HistogramRangeDrawParameters histogramRangeDrawParameters,
             HistogramDrawControl histogramDrawControl) {

@@ -15,6 +15,7 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives.Reactive;
 using System.Windows.Input;
 using System.Windows.Reactive;
+using Point = System.Windows.Point;
 
 namespace RenderImage;
 

@@ -2,7 +2,6 @@ using ControlExtensions;
 using FileInterface;
 using ImageInterface;
 using ImageProcessScript;
-using ImageProcessScript.ViewModels;
 using OpenCvSharp.WpfExtensions;
 using ReactiveUtility;
 using ReactiveUnit = System.Reactive.Unit;

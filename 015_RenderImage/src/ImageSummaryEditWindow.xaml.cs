@@ -208,7 +208,7 @@ public partial class ImageSummaryEditWindow : Window
 
         public IImageSummaryKey Item => _key;
 
-        public (Control Control, ImageSummaryKeyBind Bind) CreateControlAndBind()
+        public (Control, ImageSummaryKeyBind) CreateControlAndBind()
         {
             var height = 24;
             if (_key is ImageSummaryKeyPercentile percentile)

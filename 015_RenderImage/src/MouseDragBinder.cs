@@ -12,7 +12,7 @@ namespace RenderImage
   public static class MouseDragBinder
   {
     /// <param name="mouseDragActionGetter">ドラッグした座標からドラッグ処理を判定する。(実行時":ドラッグした経路"が決まるなら、実行時に判定する)</param>
-    public static IDisposable BindMouseDrag<T>(FrameworkElement element, FrameworkElement canvas, IMouseDragActionGetter<T> mouseDragActionGetter)
+    public static IDisposable BindMouseDrag<T>(this FrameworkElement element, FrameworkElement canvas, IMouseDragActionGetter<T> mouseDragActionGetter)
     {
       // Only one drag is active at a time. A new single click disposes of any scope left behind
       // before opening its own.
