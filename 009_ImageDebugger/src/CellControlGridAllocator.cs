@@ -5,11 +5,11 @@ using System.Windows.Controls;
 using ControlExtensions;
 using DataGridReport;
 using GridLayout;
-using ImageDebuggerResource.Properties;
 using ReactiveUtility;
 
 namespace ImageDebugger
 {
+    using ImageDebuggerResource.Properties;
     /// <summary>
     /// No members are serialized; only the type name marks which allocator is stored.
     /// </summary>

@@ -8,11 +8,11 @@ using System.Windows;
 using System.Windows.Controls;
 using ControlExtensions;
 using DataGridReport;
-using ImageDebuggerResource.Properties;
 using ReactiveUtility;
 
 namespace ImageDebugger
 {
+    using ImageDebuggerResource.Properties;
     /// <summary>
     /// Stateless like the grid allocator; the type name alone identifies it when serialized.
     /// </summary>

@@ -94,12 +94,12 @@ namespace ImageDebugger
 
             return new CompareGridBindProperty<TProperty, TBind>(
                 fileViewProperty: fileViewProperty,
-                bindCompositeFileListPropertyBinds: bindCompositeFileListPropertyBinds,
-                filteredItems: filteredItems,
+                getBinds: bindCompositeFileListPropertyBinds,
+                filtered: filteredItems,
                 filterTextProperty: filterTextProperty,
-                gridAllocateProperty: gridAllocateProperty,
+                allocatorProperty: gridAllocateProperty,
                 singleAllocateProperties: singleAllocateProperties,
-                disposable: new CompositeDisposable(
+                bind: new CompositeDisposable(
                     referenceSubscription,
                     BindHeader(binder, controlAndBinds, filteredItems, gridAllocateProperty, fileViewProperty, filterTextProperty),
                     binder.BindSynchronize(properties, fileViewProperty),

@@ -1,4 +1,5 @@
 using FileInterface;
+using ControlExtensions;
 using FolderTree;
 using GridLayout;
 using ImageInterface;

@@ -1,5 +1,6 @@
 using ControlExtensions;
 using System.Reactive.Disposables;
+using System.IO;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Markup;

@@ -31,7 +31,7 @@ namespace ImageDebugger
         /// Creates the layout property first because the view property and the file binder both use
         /// it; every file property shares one view property and one reference file.
         /// </summary>
-        public (Control control, IMainControlBind bind, IBinderRecoverFactory recover) CreateControlAndBind(Action<IMainWindowControlBinder> changeToNewControl, LicenseProperty licenseProperty, Window owner)
+        public (Control control, IMainControlBind main, IBinderRecoverFactory recover) CreateControlAndBind(Action<IMainWindowControlBinder> changeToNewControl, LicenseProperty licenseProperty, Window owner)
         {
             var control = new CompareGridControl();
             var fileLayoutProperty = new FileLayoutProperty(_fileLayoutSetting);

@@ -1,5 +1,4 @@
 using ControlExtensions;
-using ImageDebuggerResource.Properties;
 using FileFolderFilter;
 using FileInterface;
 using GridLayout;
@@ -12,6 +11,7 @@ using System.Windows;
 
 namespace ImageDebugger
 {
+    using ImageDebuggerResource.Properties;
     //選択画像の詳細情報を表示するコントロールを作成するファクトリ
     public class FileImagePropertyBinder : IFileComparablePropertyBinder<FileImageProperty, IDisposable>
     {

@@ -17,7 +17,7 @@ public class FolderCompareControlBinder : IMainWindowControlBinder
 		_folderLayoutSetting = folderLayoutSetting;
 	}
 
-	public (Control control, IMainControlBind controlBind, IBinderRecoverFactory recoverFactory) CreateControlAndBind(
+	public (Control control, IMainControlBind main, IBinderRecoverFactory recover) CreateControlAndBind(
 		Action<IMainWindowControlBinder> changeToNewControl, LicenseProperty licenseProperty, Window owner)
 	{
 		var compareGridControl = new CompareGridControl();

@@ -5,10 +5,10 @@ using System.Linq;
 using System.Windows;
 using ControlExtensions;
 using FolderTree;
-using ImageDebuggerResource.Properties;
 using MessageBoxWindow = ControlExtensions.MessageBoxWindow;
 
 namespace ImageDebugger;
+using ImageDebuggerResource.Properties;
 
 /// <summary>
 /// Decides what file-open dialogs accept and whether opening folders asks to load every image up

@@ -1,7 +1,7 @@
-using ImageDebuggerResource.Properties;
 using ControlExtensions;
 
 namespace ImageDebugger;
+using ImageDebuggerResource.Properties;
 
 public static class LicenseStatusTextGetter
 {

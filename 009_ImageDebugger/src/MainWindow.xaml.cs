@@ -7,6 +7,7 @@ using System.Reactive.Linq;
 using System.Reactive.Subjects;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Controls.Reactive;
 using System.Windows.Reactive;
 using System.Windows.Threading;
 using WindowsDialogs = Microsoft.WindowsAPICodePack.Dialogs;

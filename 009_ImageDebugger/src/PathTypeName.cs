@@ -1,6 +1,6 @@
-using ImageDebuggerResource.Properties;
 
 namespace ImageDebugger;
+using ImageDebuggerResource.Properties;
 
 /// <summary>
 /// Display names for a path kind, singular and plural, taken from resources.
