@@ -1,4 +1,5 @@
 using System.Reactive.Disposables;
+using System.Reactive.Linq;
 using ControlExtensions;
 using ReactiveUtility;
 
@@ -24,8 +25,22 @@ public static class ImageRoiSelectorExtensions
     private static IReadonlyReactiveProperty<T> CreateSelectedProperty<T>(this IImageRoiSelector roiSelector,
         IRoiValueSelectProperty<T> roiValues)
     {
-        // The inner properties belong to the dictionary, so they are followed, not disposed, here.
-        var selected = roiValues.RoiValues.ToReadonlyReactiveProperty(d => d.Dictionary[roiSelector]).ToSingleReadonly();
+        var selected = roiSelector.SelectRoiValue(roiValues.RoiValues);
         return new ReadonlyReactivePropertyWithoutDisposable<T>(selected, new CompositeDisposable(selected, roiValues));
+    }
+
+    /// <summary>
+    /// Follows this selector's entry; the inner properties belong to the dictionary, so they are
+    /// followed, not disposed, here. The values are rebuilt from the selectable areas before the
+    /// users of a removed region (footer items, charts) are rebuilt from the region list, so a
+    /// dictionary without this selector keeps the last value until the user lets go of it.
+    /// </summary>
+    public static IReadonlyReactiveProperty<T> SelectRoiValue<T>(this IImageRoiSelector roiSelector,
+        IReadonlyReactiveProperty<DictionaryReadonlyProperty<IImageRoiSelector, T>> roiValues)
+    {
+        var property = new ReactiveProperty<T>(roiValues.Value.Dictionary[roiSelector].Value);
+        return new ReadonlyReactivePropertyWithBind<T>(property, roiValues.ValueChangedAsObservable()
+            .Where(d => d.Dictionary.ContainsKey(roiSelector))
+            .BindFromObservable(d => d.Dictionary[roiSelector].ValueChangedAsObservable().SubscribeWithCatch(property.SetValue)));
     }
 }

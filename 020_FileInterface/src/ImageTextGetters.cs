@@ -45,9 +45,7 @@ public class ImageTypeTextGetter : IImageTextGetter
 public class RoiSizeTextGetter(IImageRoiSelector roiSelector) : IImageTextGetter
 {
     public ImageTextProperty GetImageText(DisplayImageProperty displayImageProperty) =>
-        new(displayImageProperty.OriginalRenderImageProperty.SizeTextProperty.RoiValues
-            .ToReadonlyReactiveProperty(values => values.Dictionary[roiSelector])
-            .ToSingleReadonly(), Disposable.Empty);
+        new(roiSelector.SelectRoiValue(displayImageProperty.OriginalRenderImageProperty.SizeTextProperty.RoiValues), Disposable.Empty);
 }
 
 /// <summary>
