@@ -3,5 +3,4 @@ namespace ControlExtensions;
 public interface ISingleSelect<TItem>
 where TItem : class
 {
-    TItem Setting { get; }
 }

@@ -142,7 +142,6 @@ namespace ImageProcessScript
             var options = ScriptOptions.Default
                 .AddReferences(typeof(MatWrapper).Assembly)
                 .AddReferences(typeof(ImageProcessGeometryFunctions).Assembly)
-                .AddReferences(typeof(OpenCvSharp.Mat).Assembly)
                 .AddImports("System");
 
             // Script code sees the members of ImageProcessScriptParameter as globals, such as

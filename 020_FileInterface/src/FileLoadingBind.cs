@@ -13,7 +13,6 @@ namespace FileInterface;
 public class FileLoadingBind : IDisposable
 {
     private readonly DisplayFilePath _displayFilePath;
-    private readonly FolderOrFileNodeKey _folderOrFileNodeKey;
     private readonly IReadonlyReactiveProperty<BindableControl<UIElement, IFileContentPropertyBind>> _controlProperty;
     private readonly IReadonlyReactiveProperty<IFileContentPropertyBind> _propertyBind;
 
@@ -21,14 +20,12 @@ public class FileLoadingBind : IDisposable
         IReadonlyReactiveProperty<BindableControl<UIElement, IFileContentPropertyBind>> controlProperty)
     {
         _displayFilePath = displayFilePath;
-        _folderOrFileNodeKey = folderOrFileNodeKey;
         _controlProperty = controlProperty;
         // The previous bind is disposed before the next control is bound.
         _propertyBind = controlProperty.ToReadonlyReactivePropertyForDisposable(c => c.Bind());
     }
 
     public DisplayFilePath DisplayFilePath => _displayFilePath;
-    public FolderOrFileNodeKey FolderOrFileNodeKey => _folderOrFileNodeKey;
     public IReadonlyReactiveProperty<IFileContentPropertyBind> PropertyBind => _propertyBind;
 
     public void Dispose()

@@ -18,8 +18,6 @@ public class TextFileProperty : IFileContentProperty
         _text = text;
     }
 
-    public string Text => _text;
-
     public BindableControl<UIElement, IFileContentPropertyBind>? CreateControl() =>
         new(new TextBox
         {
@@ -28,7 +26,7 @@ public class TextFileProperty : IFileContentProperty
             TextWrapping = TextWrapping.NoWrap,
             HorizontalScrollBarVisibility = ScrollBarVisibility.Auto,
             VerticalScrollBarVisibility = ScrollBarVisibility.Auto
-        }, () => new TextFilePropertyBind(this));
+        }, () => new NullFileContentPropertyBind(this));
 
     public IEnumerable<KeyValuePair<DataKey, DataValue>> CreateDataValues() => [];
 
@@ -44,19 +42,5 @@ public class TextFileProperty : IFileContentProperty
 
     public void Dispose()
     {
-    }
-
-    /// <summary>
-    /// The text box holds no subscription, so there is nothing to release and no thumbnail.
-    /// </summary>
-    private class TextFilePropertyBind(TextFileProperty source) : IFileContentPropertyBind
-    {
-        public IFileContentProperty Source => source;
-
-        public DataValue? GetThumbnail() => null;
-
-        public void Dispose()
-        {
-        }
     }
 }

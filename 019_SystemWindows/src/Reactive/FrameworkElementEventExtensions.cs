@@ -1,6 +1,5 @@
 using System.Reactive.Linq;
 using System.Windows.Controls;
-using System.Windows.Input;
 
 namespace System.Windows.Reactive;
 

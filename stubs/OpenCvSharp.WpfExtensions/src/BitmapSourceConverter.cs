@@ -8,8 +8,8 @@ namespace OpenCvSharp.WpfExtensions;
 public static class BitmapSourceConverter
 {
     /// <summary>
-    /// Copies the Mat's pixels into a new frozen 96 dpi BitmapSource. 8-bit images with 1, 3 (BGR)
-    /// or 4 (BGRA) channels and 16-bit one-channel images are supported.
+    /// Copies the Mat's pixels into a new frozen 96 dpi BitmapSource. Only 8-bit BGR images are
+    /// supported: the callers convert display images, which are always of that type.
     /// </summary>
     public static BitmapSource ToBitmapSource(this Mat src)
     {
@@ -20,20 +20,13 @@ public static class BitmapSourceConverter
             return continuous.ToBitmapSource();
         }
 
+        if (src.Type() != MatType.CV_8UC3) throw new ArgumentException("Not supported Mat type: " + src.Type(), nameof(src));
+
         // BitmapSource.Create copies the buffer, so the bitmap does not depend on the Mat.
         var stride = (int)src.Step();
-        var bitmap = BitmapSource.Create(src.Width, src.Height, 96, 96, GetPixelFormat(src.Type()), null,
+        var bitmap = BitmapSource.Create(src.Width, src.Height, 96, 96, PixelFormats.Bgr24, null,
             src.Data, stride * src.Height, stride);
         bitmap.Freeze();
         return bitmap;
-    }
-
-    private static PixelFormat GetPixelFormat(MatType type)
-    {
-        if (type == MatType.CV_8UC1) return PixelFormats.Gray8;
-        if (type == MatType.CV_8UC3) return PixelFormats.Bgr24;
-        if (type == MatType.CV_8UC4) return PixelFormats.Bgra32;
-        if (type == MatType.CV_16UC1) return PixelFormats.Gray16;
-        throw new ArgumentException("Not supported Mat type: " + type, nameof(type));
     }
 }

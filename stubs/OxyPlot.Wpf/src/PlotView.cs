@@ -3,7 +3,6 @@
 // is drawn; only the members Chart calls are here.
 using System.Windows.Controls;
 using System.Windows.Markup;
-using OxyPlot;
 
 [assembly: XmlnsDefinition("http://oxyplot.org/wpf", "OxyPlot.Wpf")]
 

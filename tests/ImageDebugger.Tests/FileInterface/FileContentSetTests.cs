@@ -24,7 +24,6 @@ public class FileContentSetTests
             new FileContentLoadProperty(null!, () => { gate.Wait(); return new TextFileProperty("late"); }, Key("b.txt")),
         ], new DisposableList<FileReferenceProperty>([]), savedPositions);
         Assert.True(SpinWait.SpinUntil(() => set.FileContentProperties[0].ContentProperty.Value is TextFileProperty, 5000));
-        Assert.Equal("hello", ((TextFileProperty)set.FileContentProperties[0].ContentProperty.Value).Text);
         Assert.IsType<LoadingFileContentProperty>(set.FileContentProperties[1].ContentProperty.Value);
 
         // A text file has no position, a loading file none yet, and index 2 has no file at all.

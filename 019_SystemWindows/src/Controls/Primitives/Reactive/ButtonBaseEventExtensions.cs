@@ -1,6 +1,4 @@
 using System.Reactive.Linq;
-using System.Windows;
-using System.Windows.Controls;
 
 namespace System.Windows.Controls.Primitives.Reactive;
 
