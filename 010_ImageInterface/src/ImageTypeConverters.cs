@@ -31,7 +31,13 @@ public static class ImageTypeConverters
     {
         using var oneChannel = source.Reshape(1);
         using var finiteMask = new Mat();
-        Cv2.InRange(oneChannel, new Scalar(float.MinValue), new Scalar(float.MaxValue), finiteMask);
+        // Only float depths can hold infinity or NaN; integer depths take no mask (the float limits
+        // overflow their bounds), and 64-bit floats are bounded by their own largest finite value.
+        if (source.Depth() is MatType.CV_32F or MatType.CV_64F)
+        {
+            var limit = source.Depth() == MatType.CV_64F ? double.MaxValue : float.MaxValue;
+            Cv2.InRange(oneChannel, new Scalar(-limit), new Scalar(limit), finiteMask);
+        }
         Cv2.MinMaxLoc(oneChannel, out double min, out double max, out _, out _, finiteMask);
         return (min, max);
     }

@@ -39,6 +39,10 @@ public class BrightnessRangeTests
     {
         using var f32 = new MatWrapper(Mat.FromPixelData(1, 4, MatType.CV_32FC1, new[] { -1.5f, 2.5f, float.PositiveInfinity, float.NaN }));
         Assert.Equal((-1.5, 2.5), ImageTypeConverters.GetMinMaxWithoutInfinity(f32.Mat));
+        // Signed integer and 64-bit images (e.g. from ConvertTo) also use their own min and max.
+        using var s16 = Mat.FromPixelData(1, 2, MatType.CV_16SC1, new short[] { -5, 7 });
+        using var f64 = Mat.FromPixelData(1, 3, MatType.CV_64FC1, new[] { -1e300, 5, double.NegativeInfinity });
+        Assert.Equal([(-5d, 7d), (-1e300, 5d)], new[] { ImageTypeConverters.GetMinMaxWithoutInfinity(s16), ImageTypeConverters.GetMinMaxWithoutInfinity(f64) });
 
         var range = ImageTypeConverters.GetConverter(f32).ImageBitsConverter.GetDefaultRange();
         Assert.InRange(range.Range.Min, -1.5 - range.Tick, -1.5);
