@@ -212,6 +212,11 @@ namespace RenderImage
                 return Equals((RoiAndControlImagePosition)obj);
             }
 
+            protected bool Equals(RoiAndControlImagePosition other)
+            {
+                return _roi == other._roi && Equals(_controlImagePosition, other._controlImagePosition);
+            }
+
             public override int GetHashCode()
             {
                 // Must stay consistent with Equals, because DistinctUntilChanged depends on both
