@@ -31,10 +31,10 @@ public class HistogramRange
         return new[] { tick, tick * 2, tick * 5, tick * 10, tick * 20, tick * 50, tick * 100 }
             .Select(d =>
             {
-                // Floor and ceiling widen the range outward so min and max both fall inside whole
-                // bins, e.g. min 3, max 17, step 5 gives bins 0..4, values 0..20.
+                // The range widens outward so min and max both fall inside whole bins (the upper
+                // bound is exclusive), e.g. min 3, max 17, step 5 gives bins 0..4, values 0..20.
                 int Min = (int)Math.Floor(min / d);
-                int Max = (int)Math.Ceiling(max / d);
+                int Max = (int)Math.Floor(max / d) + 1;
                 return new HistogramRange(new HistogramStep(d), new Range<int>(Min, Max));
             })
             .ToArray();

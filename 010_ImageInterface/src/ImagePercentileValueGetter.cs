@@ -6,7 +6,7 @@ public static class ImagePercentileValueGetter
 {
     /// <summary>
     /// Walks the histogram steps in order and returns the start of the first step whose running
-    /// pixel count reaches the target share.
+    /// pixel count reaches the target share and holds a pixel.
     /// </summary>
     public static double GetPercentileValue(this ImagePercentileValues percentileValues, double percent)
     {
@@ -23,7 +23,7 @@ public static class ImagePercentileValueGetter
         foreach (var stepValue in stepValues)
         {
             currentPixelCount += stepValue.PixelCount;
-            if (currentPixelCount >= targetPixelCount)
+            if (currentPixelCount >= targetPixelCount && currentPixelCount > 0)
                 return stepValue.StepStart;
         }
 

@@ -14,12 +14,12 @@ public static class ImageTypeConverters
     public static IImageTypeConverter GetConverter(MatType type, Mat source)
     {
         if (type.Depth == MatType.CV_8U)
-            return new ImageTypeConverter(source, ImageBitsConverters.U8(), v => ((byte)v).ToCulturedString());
+            return new U8ImageTypeConverter(source);
         if (type.Depth == MatType.CV_16U)
-            return new ImageTypeConverter(source, ImageBitsConverters.U16(), v => ((ushort)v).ToCulturedString());
+            return new U16ImageTypeConverter(source);
 
         var (min, max) = GetMinMaxWithoutInfinity(source);
-        return new ImageTypeConverter(source, ImageBitsConverters.F32(min, max),
+        return new RangeImageTypeConverter(source, ImageBitsConverters.F32(min, max),
             type.Depth == MatType.CV_32F ? v => ((float)v).FloatToString() : v => v.DoubleTo8DigitString());
     }
 
@@ -41,6 +41,17 @@ public static class ImageTypeConverters
         Cv2.MinMaxLoc(oneChannel, out double min, out double max, out _, out _, finiteMask);
         return (min, max);
     }
+
+    // One type per kind of image: the synchronizer hands a display range on only between converters
+    // of the same type.
+    private sealed class U8ImageTypeConverter(Mat source)
+        : ImageTypeConverter(source, ImageBitsConverters.U8(), v => ((byte)v).ToCulturedString());
+
+    private sealed class U16ImageTypeConverter(Mat source)
+        : ImageTypeConverter(source, ImageBitsConverters.U16(), v => ((ushort)v).ToCulturedString());
+
+    private sealed class RangeImageTypeConverter(Mat source, IImageBitsConverter imageBitsConverter, Func<double, string> valueToText)
+        : ImageTypeConverter(source, imageBitsConverter, valueToText);
 
     /// <summary>
     /// Converter for one source image; it does not own the source Mat.

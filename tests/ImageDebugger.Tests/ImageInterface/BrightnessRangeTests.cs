@@ -35,6 +35,19 @@ public class BrightnessRangeTests
     }
 
     [Fact]
+    public void EachKindOfImageHasItsOwnConverterType()
+    {
+        // The range synchronizer hands a display range on only between converters of one type.
+        Type Kind(MatType type)
+        {
+            using var image = new Mat(1, 1, type, Scalar.All(1));
+            return ImageTypeConverters.GetConverter(type, image).GetType();
+        }
+        Assert.Equal(Kind(MatType.CV_8UC1), Kind(MatType.CV_8UC3));
+        Assert.Equal(3, new[] { Kind(MatType.CV_8UC1), Kind(MatType.CV_16UC1), Kind(MatType.CV_32FC1) }.Distinct().Count());
+    }
+
+    [Fact]
     public void FloatRangeComesFromFiniteValues()
     {
         using var f32 = new MatWrapper(Mat.FromPixelData(1, 4, MatType.CV_32FC1, new[] { -1.5f, 2.5f, float.PositiveInfinity, float.NaN }));

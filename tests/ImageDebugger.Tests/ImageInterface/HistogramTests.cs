@@ -21,6 +21,16 @@ public class HistogramTests
     }
 
     [Fact]
+    public void FloatHistogramCountsThePixelsAtTheMaximum()
+    {
+        // 1..9 gives bins of 0.0001 and up, whose boundaries are not exact in binary.
+        using var image = new MatWrapper(Mat.FromPixelData(1, 9, MatType.CV_32FC1, Enumerable.Range(1, 9).Select(i => (float)i).ToArray()));
+
+        Assert.All(HistogramRange.FromMinMax(1, 9), range =>
+            Assert.Equal(9, HistogramValueGetter.GetHistogramValues(image, range).StepValues.Single().Sum(b => b.PixelCount)));
+    }
+
+    [Fact]
     public void ColourAndSixteenBitHistograms()
     {
         using var colour = new MatWrapper(new Mat(2, 2, MatType.CV_8UC3, new Scalar(10, 20, 30)));

@@ -16,10 +16,10 @@ public class ImageSummaryTests
     private static readonly IImageSummaryKey NonZero = new ImageSummaryKeyNonZeroPixel();
     private static readonly IImageSummaryKey[] AllKeys = [Min, Max, Mean, StdDev, Median, Percentile90, NonZero];
 
-    private static ImageSummaryList Summarize(MatWrapper image, Rect rect)
+    private static ImageSummaryList Summarize(MatWrapper image, Rect rect, IImageSummaryKey[]? summaryKeys = null)
     {
-        using var keys = new ImageSummaryKeysProperty(AllKeys);
-        return image.GetImageSummaryList(new RegionDecider(new RegionTypeRoi(), rect), keys, AllKeys);
+        using var keys = new ImageSummaryKeysProperty(summaryKeys ?? AllKeys);
+        return image.GetImageSummaryList(new RegionDecider(new RegionTypeRoi(), rect), keys, summaryKeys ?? AllKeys);
     }
 
     [Fact]
@@ -69,6 +69,23 @@ public class ImageSummaryTests
         var summary = Summarize(image, new Rect(0, 0, 10, 1)).Summaries.Single();
         Assert.Equal(2.0, summary.GetValue(Median)!.Value, 3);
         Assert.Equal(4.5, summary.GetValue(Max)!.Value, 6);
+    }
+
+    [Fact]
+    public void PercentilesZeroAndHundredAreTheLowestAndHighestPixel()
+    {
+        IImageSummaryKey[] ends = [new ImageSummaryKeyPercentile(0), new ImageSummaryKeyPercentile(100)];
+        // 1..9: the first 8-bit bin holds no pixel. Times 10000 as float: the maximum falls on a bin
+        // boundary (bins of 1).
+        using var u8 = new MatWrapper(Mat.FromPixelData(1, 9, MatType.CV_8UC1, Enumerable.Range(1, 9).Select(i => (byte)i).ToArray()));
+        using var f32 = new MatWrapper(new Mat());
+        u8.Mat.ConvertTo(f32.Mat, MatType.CV_32FC1, 10000);
+
+        foreach (var (image, scale) in new[] { (u8, 1d), (f32, 10000d) })
+        {
+            var summary = Summarize(image, new Rect(0, 0, 9, 1), ends).Summaries.Single();
+            Assert.Equal([scale, 9 * scale], ends.Select(k => summary.GetValue(k)!.Value));
+        }
     }
 
     [Fact]
