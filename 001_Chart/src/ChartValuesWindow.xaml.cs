@@ -1,5 +1,8 @@
 using System.Data;
+using System.Text.RegularExpressions;
 using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Data;
 using System.Windows.Input;
 using ControlExtensions;
 
@@ -13,6 +16,10 @@ namespace Chart
 			this.SetAutomationId();
 			CommandBindings.Add(new CommandBinding(CloseCommand, (_, _) => Close()));
 			DataContext = this;
+			// Generated columns bind by property path, which reads '.', '/' or '(' in a column name as
+			// path syntax; the table's indexer takes the name whole ('^' escapes its own specials).
+			Grid.AutoGeneratingColumn += (_, e) => ((DataGridBoundColumn)e.Column).Binding =
+				new Binding("[" + Regex.Replace(e.PropertyName, @"[\[\],^]", "^$0") + "]");
 		}
 
 		public ICommand CloseCommand => ApplicationCommands.Close;

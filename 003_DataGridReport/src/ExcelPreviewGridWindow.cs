@@ -75,7 +75,7 @@ partial class ExcelPreviewGridWindow
                                                                    .Concat(inner.RowHeaders.Select(p => CreateTextCell(calculator.GetImageHeaderRowPosition(g, p.Key), p.Value)))))
                             .Concat(dataList.ValuesList.SelectMany(v => layout.CreateCells(
                                                                        calculator.GetImageCellPosition(v.GridCellPosition, v.InnerCellPosition),
-                                                                       ExcelPreviewGridFactory.CreateCellControl(v.ImageData),
+                                                                       v.ImageData == null ? new GridTextCellControl() : ExcelPreviewGridFactory.CreateCellControl(v.ImageData),
                                                                        v.FileName?.Text ?? string.Empty,
                                                                        v.FooterText?.Text ?? string.Empty,
                                                                        v.Thumbnail == null ? null : ExcelPreviewGridFactory.CreateCellControl(v.Thumbnail))))

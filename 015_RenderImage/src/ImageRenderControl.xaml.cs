@@ -86,9 +86,9 @@ public partial class ImageRenderControl : UserControl
         return new CompositeDisposable(
             ImageControl.BindDisplayImage(core.DisplayImageProperty),
             ImageControl.BindMouseDrag(ScrollViewerImage, new ScrollDragActionGetter(scrollOffset)),
-            // Positions set by a synchronized view are shown without being sent back; the first
-            // one is this view's starting position.
-            synchronizeProperty.FromOtherPositionProperty.SubscribeWithCatch(position =>
+            // Positions set by a synchronized view are shown without being sent back. The stored
+            // one replayed on subscribe is skipped: the view starts from its own position.
+            synchronizeProperty.FromOtherPositionProperty.Skip(1).SubscribeWithCatch(position =>
             {
                 zoom = position.DisplayZoom;
                 ApplyZoom();

@@ -1,3 +1,7 @@
+using System.Reactive.Concurrency;
+using System.Reactive.Linq;
+using System.Runtime.ExceptionServices;
+using ControlExtensions;
 using FolderTree;
 using ImageInterface;
 using ReactiveUtility;
@@ -26,13 +30,12 @@ public class FileContentLoadProperty : IDisposable
         _contentProperty = new ReactivePropertyForDisposable<IFileContentProperty>(new LoadingFileContentProperty());
         // The result is published on the creating thread's context (the UI thread in the app), so
         // subscribers never run on the worker; without a context it is published from the worker.
+        // A loader's exception is rethrown inside SubscribeWithCatch, which shows it in the error
+        // window as every other handler's is.
         var context = SynchronizationContext.Current;
-        Task.Run(() =>
-        {
-            var content = load();
-            if (context is null) Publish(content);
-            else context.Post(_ => Publish(content), null);
-        });
+        var loaded = Observable.Start(load, TaskPoolScheduler.Default);
+        (context is null ? loaded : loaded.ObserveOn(context))
+            .Subscribe(Publish, e => Observable.Return(e).SubscribeWithCatch(ExceptionDispatchInfo.Throw));
     }
 
     /// <summary>

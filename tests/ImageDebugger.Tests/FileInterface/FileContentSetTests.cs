@@ -17,7 +17,8 @@ public class FileContentSetTests
     {
         Position saved0 = new(), saved1 = new(), saved2 = new();
         var savedPositions = new CompositeBindValues([.. new[] { saved0, saved1, saved2 }.Select(p => new Dictionary<string, IContentPosition> { { "ImageFileProperty", p } })]);
-        using var gate = new ManualResetEventSlim();
+        // Not disposed: the late loader wakes on it after the test ends.
+        var gate = new ManualResetEventSlim();
         var set = new FileContentPropertySet(CellPath.Empty,
         [
             new FileContentLoadProperty(null!, () => new TextFileProperty("hello"), Key("a.txt")),
