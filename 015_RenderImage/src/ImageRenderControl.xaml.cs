@@ -87,8 +87,9 @@ public partial class ImageRenderControl : UserControl
             ImageControl.BindDisplayImage(core.DisplayImageProperty),
             ImageControl.BindMouseDrag(ScrollViewerImage, new ScrollDragActionGetter(scrollOffset)),
             // Positions set by a synchronized view are shown without being sent back. The stored
-            // one replayed on subscribe is skipped: the view starts from its own position.
-            synchronizeProperty.FromOtherPositionProperty.Skip(1).SubscribeWithCatch(position =>
+            // one replayed on subscribe is skipped: the view starts from its own position, applied
+            // here too in case its size does not change.
+            synchronizeProperty.FromOtherPositionProperty.Skip(1).StartWith(synchronizeProperty.GetCurrentPosition()).SubscribeWithCatch(position =>
             {
                 zoom = position.DisplayZoom;
                 ApplyZoom();
