@@ -18,8 +18,9 @@ public class ImageSummaryTests
 
     private static ImageSummaryList Summarize(MatWrapper image, Rect rect, IImageSummaryKey[]? summaryKeys = null)
     {
-        using var keys = new ImageSummaryKeysProperty(summaryKeys ?? AllKeys);
-        return image.GetImageSummaryList(new RegionDecider(new RegionTypeRoi(), rect), keys, summaryKeys ?? AllKeys);
+        summaryKeys ??= AllKeys;
+        using var keys = new ImageSummaryKeysProperty(summaryKeys);
+        return image.GetImageSummaryList(new RegionDecider(new RegionTypeRoi(), rect), keys, summaryKeys);
     }
 
     [Fact]
