@@ -19,6 +19,9 @@ public class FileContentSetTests
         var savedPositions = new CompositeBindValues([.. new[] { saved0, saved1, saved2 }.Select(p => new Dictionary<string, IContentPosition> { { "ImageFileProperty", p } })]);
         // Not disposed: the late loader wakes on it after the test ends.
         var gate = new ManualResetEventSlim();
+        // Without a context the result is published from the worker; xunit's context would queue it
+        // behind whatever other tests hold its threads.
+        SynchronizationContext.SetSynchronizationContext(null);
         var set = new FileContentPropertySet(CellPath.Empty,
         [
             new FileContentLoadProperty(null!, () => new TextFileProperty("hello"), Key("a.txt")),
