@@ -138,7 +138,8 @@ public class OpenXmlExcelContext : IDisposable
         Cell cell = GetCell((uint)(rowIndex + 1), (uint)(columnIndex + 1));
         // Any text that parses as a number is stored as a numeric cell. Everything else is stored
         // as an inline string without using a shared string table.
-        if (double.TryParse(value, out double doubleValue))
+        if (double.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out double doubleValue)
+            || double.TryParse(value, out doubleValue))
         {
             cell.CellValue = new CellValue(doubleValue);
             cell.DataType = CellValues.Number;
@@ -294,14 +295,23 @@ public class OpenXmlExcelContext : IDisposable
 
     private Row GetRow(uint rowIndex)
     {
-        // This is a linear search that appends missing rows at the end. Rows therefore appear in
-        // the order they are first touched, not sorted by index.
+        // This is a linear search that inserts missing rows before the first row with a higher
+        // index, so rows stay sorted by index.
         Row row = _sheetData.Elements<Row>().FirstOrDefault(r => r.RowIndex != null 
                                                                  && r.RowIndex == rowIndex);
         if (row == null)
         {
             row = new Row { RowIndex = rowIndex };
-            _sheetData.Append(row);
+            Row next = _sheetData.Elements<Row>().FirstOrDefault(r => r.RowIndex != null
+                                                                      && r.RowIndex.Value > rowIndex);
+            if (next != null)
+            {
+                _sheetData.InsertBefore(row, next);
+            }
+            else
+            {
+                _sheetData.Append(row);
+            }
         }
         return row;
     }

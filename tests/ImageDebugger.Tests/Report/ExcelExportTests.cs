@@ -1,3 +1,4 @@
+using System.Globalization;
 using DataGridReport;
 using DataKeyValue;
 using DocumentFormat.OpenXml;
@@ -105,6 +106,20 @@ public class ExcelExportTests
         var types = byColumn.Sheet.Descendants<Cell>().ToDictionary(c => c.CellReference!.Value!, c => c.DataType!.Value);
         Assert.Equal(CellValues.Number, types["A4"]);
         Assert.Equal(CellValues.String, types["B4"]);
+
+        // Where the decimal separator is a comma and the dot groups thousands, dotted text keeps its value.
+        var culture = CultureInfo.CurrentCulture;
+        var comma = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+        (comma.NumberFormat.NumberDecimalSeparator, comma.NumberFormat.NumberGroupSeparator) = (",", ".");
+        CultureInfo.CurrentCulture = comma;
+        try
+        {
+            Assert.Equal("2.5", ExportTable(new ColumnHeaderAllocator()).Texts["A4"]);
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+        }
     }
 
     [Fact]
