@@ -76,9 +76,11 @@ namespace FolderTree
                     .SubscribeWithCatch(_ =>
                     {
                         // Each row index maps to a node in FilteredItems, which works only while
-                        // Items matches FilteredItems in order.
+                        // Items matches FilteredItems in order. A clicked row is found by its own
+                        // string, as rows may share a display name; a row selected above by name
+                        // falls back to the first row of that name.
                         var selectedValues = ListBoxFolderTree.SelectedItems.Cast<object>()
-                            .Select(item => ListBoxFolderTree.Items.IndexOf(item))
+                            .Select(item => Enumerable.Range(0, ListBoxFolderTree.Items.Count).FirstOrDefault(i => ReferenceEquals(ListBoxFolderTree.Items[i], item), ListBoxFolderTree.Items.IndexOf(item)))
                             .OrderBy(index => index)
                             .Select(index => folderPathProperty.FilteredItems.Value[index])
                             .ToArray();
