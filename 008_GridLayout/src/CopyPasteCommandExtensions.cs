@@ -14,20 +14,20 @@ public static class CopyPasteCommandExtensions
     /// <param name="pasteText">貼り付けるのを横取りするイベント。 true を返すと貼り付けが完了したとみなしてイベントを横取りします。false を返すと通常どおり貼り付けられます。 </param>
     public static IDisposable HookPasteEvent(this UIElement control, Func<string, bool> pasteText)
     {
-        // A preview CanExecute handler sees the paste before the control does; setting Handled
+        // A preview Executed handler sees the paste before the control does; setting Handled
         // stops the default paste.
-        CanExecuteRoutedEventHandler canExecute = (_, args) =>
+        ExecutedRoutedEventHandler pasteExecuted = (_, args) =>
         {
             if (args.Command == ApplicationCommands.Paste)
             {
                 args.Handled = pasteText(Clipboard.GetText());
             }
         };
-        CommandManager.AddPreviewCanExecuteHandler(control, canExecute);
+        CommandManager.AddPreviewExecutedHandler(control, pasteExecuted);
         return Disposable.Create(() =>
         {
             // The same delegate instance must be passed to remove the handler.
-            CommandManager.RemovePreviewCanExecuteHandler(control, canExecute);
+            CommandManager.RemovePreviewExecutedHandler(control, pasteExecuted);
         });
     }
 }
