@@ -101,12 +101,16 @@ namespace GridLayout
         }
 
         /// <summary>
-        /// Combines the array references, not their contents, so two equal settings with separate
-        /// arrays can hash differently.
+        /// Combines the array contents, so two equal settings with separate arrays hash the same.
         /// </summary>
         public override int GetHashCode()
         {
-            return HashCode.Combine(_columnNames, _rowNames, _showColumnNames, _showRowNames);
+            var hash = new HashCode();
+            foreach (var name in _columnNames ?? Array.Empty<string>()) hash.Add(name);
+            foreach (var name in _rowNames ?? Array.Empty<string>()) hash.Add(name);
+            hash.Add(_showColumnNames);
+            hash.Add(_showRowNames);
+            return hash.ToHashCode();
         }
 
         public static GridLayoutSetting Default =>
