@@ -61,7 +61,7 @@ public partial class SingleSelectListBoxControl
                         if (selectedName != null)
                         {
                             var afterIndex = afterItems.Select(getName).ToList().IndexOf(selectedName);
-                            selectedItemProperty.SetValue(GetItem(itemsProperty.Value, afterIndex));
+                            selectedItemProperty.SetValue(itemsProperty.Value.Length > 0 ? GetItem(itemsProperty.Value, afterIndex) : null);
                         }
                     }
                 }),
