@@ -191,10 +191,15 @@ namespace RenderImage
                             {
                                 if (!fileSelector.CanSelect(coreProperties))
                                 {
+                                    var switched = false;
                                     // Keeps watching all images, because the first selectable one
                                     // may only appear after its own processing completes.
                                     return imageBinds.CorePropertiesChangedAsObservable().SubscribeWithCatch(images =>
                                     {
+                                        if (switched)
+                                        {
+                                            return;
+                                        }
                                         var firstOrDefaultCore = images.FirstOrDefault(i => fileSelector.CanSelect(i));
                                         if (firstOrDefaultCore is not null)
                                         {
@@ -205,6 +210,7 @@ namespace RenderImage
                                                 f.DisplayFilePath.Equals(firstOrDefaultCore.DisplayFilePath));
                                             if (selectImage is not null)
                                             {
+                                                switched = true;
                                                 imageSelectProperty.SetValue(selectImage);
                                             }
                                         }
