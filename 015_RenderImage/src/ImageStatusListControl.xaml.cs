@@ -49,9 +49,9 @@ public partial class ImageStatusListControl : UserControl
 					row = this.AddRow(row, "", new[] { "R", "G", "B", "A" }.Take(summaryList.Count).ToArray());
 				}
 
-				// The row keys come from the first summary, so an empty Summaries sequence throws
-				// here.
-				foreach (var summaryKey in summaryList.Summaries.First().GetKeyAndNames())
+				// The row keys come from the first summary, so an empty Summaries sequence adds
+				// no rows here.
+				foreach (var summaryKey in summaryList.Summaries.Take(1).SelectMany(s => s.GetKeyAndNames()))
 				{
 					row = this.AddRow(row, summaryKey.Name, summaryList.Summaries.Select(s => s.GetValue(summaryKey)?.DoubleTo8DigitString() ?? "").ToArray());
 				}
