@@ -223,7 +223,11 @@ public static class GridCellAllocator
 
         public override int GetHashCode()
         {
-            return HashCode.Combine(_gridSize, _layoutSetting, _controls);
+            var hash = new HashCode();
+            hash.Add(_gridSize);
+            hash.Add(_layoutSetting);
+            foreach (var control in _controls) hash.Add(control);
+            return hash.ToHashCode();
         }
     }
 
