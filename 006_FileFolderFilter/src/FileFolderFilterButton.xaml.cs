@@ -18,18 +18,18 @@ namespace FileFolderFilter
 
         /// <summary>
         /// Wires the toggle button, the popup and the filter panel together; disposing the result
-        /// undoes every binding, including the derived canOpen property.
+        /// undoes every binding, including the derived hasFilterText property.
         /// </summary>
         public IDisposable Bind<TItem>(TItem[] allItems, IReactiveProperty<CheckWith<TItem>[]> filteredItems,
             Func<TItem, string> getName,
             ReactiveProperty<string> filterTextProperty, bool checkable) where TItem : class
         {
-            // The popup may open only while the filter text is non-empty; null or empty text keeps
-            // it closed.
-            var canOpenProperty = filterTextProperty.ToReadonlyReactiveProperty(s => !string.IsNullOrEmpty(s));
+            // The toggle shows checked while a filter text is set; null or empty text leaves it
+            // unchecked. A click opens the popup either way.
+            var hasFilterTextProperty = filterTextProperty.ToReadonlyReactiveProperty(s => !string.IsNullOrEmpty(s));
 
             return new CompositeDisposable(
-                ButtonFilter.BindToggleButtonAndPopUp(PopupFilter, canOpenProperty),
+                ButtonFilter.BindToggleButtonAndPopUp(PopupFilter, hasFilterTextProperty),
 
                 PopupFilter.BindPopUpOpenClose(
                         new PopUpKeyBindControls(FileFolderFilterControl, FileFolderFilterControl.ButtonOk,
@@ -39,7 +39,7 @@ namespace FileFolderFilter
                                 filterTextProperty, checkable)),
                 // ButtonFilter と　FilterByItem を表示するPopup　の開閉状態を同期
 
-                canOpenProperty
+                hasFilterTextProperty
             );
         }
 
