@@ -72,12 +72,12 @@ public partial class ExcelPreviewColumnRowWindow
             NumericPlusMinusControlColumnWidth.Bind(imageColumnWidth, NumericalDecimalStyle.Zero, 10, new Range<double>(0, 1000)),
             NumericPlusMinusControlRowHeight.Bind(imageRowHeight, NumericalDecimalStyle.Zero, 10, new Range<double>(0, 1000)),
             
-            allocatorProperty.ValueChangedAsObservable().SubscribeWithCatch(factory =>
+            allocatorProperty.ValueChangedAsObservable().SubscribeWithCatch(allocator =>
             {
                 // Only one size control is shown at a time: row height for ColumnHeaderAllocator,
                 // column width for RowHeaderAllocator, neither for any other allocator.
-                GridRowHeight.Visibility = factory is ColumnHeaderAllocator ? Visibility.Visible : Visibility.Collapsed;
-                GridColumnWidth.Visibility = factory is RowHeaderAllocator ? Visibility.Visible : Visibility.Collapsed;
+                GridRowHeight.Visibility = allocator is ColumnHeaderAllocator ? Visibility.Visible : Visibility.Collapsed;
+                GridColumnWidth.Visibility = allocator is RowHeaderAllocator ? Visibility.Visible : Visibility.Collapsed;
             }),
             
             gridChangeSource.SubscribeWithCatch(_ =>
