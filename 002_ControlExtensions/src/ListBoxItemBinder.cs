@@ -47,7 +47,7 @@ namespace ControlExtensions
         {
             // One lock shared by every row, so applying a check to the selected rows does not
             // re-trigger each row's own handler and recurse.
-            var lock_scope = new LockScope();
+            var lockScope = new LockScope();
 
             return _property
                 .ValueChangedAsObservable()
@@ -62,7 +62,7 @@ namespace ControlExtensions
                         select CreateListBoxItem(
                             controlAndBind,
                             initializeListBox,
-                            lock_scope));
+                            lockScope));
                 });
         }
 
@@ -72,7 +72,7 @@ namespace ControlExtensions
         private CompositeDisposable CreateListBoxItem(
             ControlAndBind<Control, PropertyAndBind<TListable, TBind>> controlAndBind,
             Action<ListBoxItem, TListable> initializeListBox,
-            LockScope lock_scope)
+            LockScope lockScope)
         {
             // The row wrapper owns the hosted control; disposing it removes the control so the
             // same control can be hosted again after a reorder.
@@ -101,23 +101,23 @@ namespace ControlExtensions
             //CheckBox選択状態を選択されている項目に適用する
             var otherCheckDisposable = GetChecedChangedAsObservable(
                     checkableItem,
-                    lock_scope)
+                    lockScope)
                 .SubscribeWithCatch(_ =>
                 {
                     // While this scope is open, check changes raised by SetSelectedCheck are
                     // filtered out in GetChecedChangedAsObservable.
-                    using (lock_scope.CreateLockScope())
+                    using (lockScope.CreateLockScope())
                     {
                         // The clicked row's state is read here and copied to every selected row,
                         // e.g. unchecking one of three selected rows unchecks all three.
                         var checkedStatus = checkableItem.GetChecked();
 
-                        var childIListables = GetListBoxItemTags()
+                        var selectedItems = GetListBoxItemTags()
                             .Select(tag => tag.CheckableItem)
                             .ToArray();
 
                         _listableItems.SetSelectedCheck(
-                            childIListables,
+                            selectedItems,
                             checkedStatus);
                     }
                 });
@@ -140,13 +140,13 @@ namespace ControlExtensions
         /// <summary>
         /// チェックボックスの変更をイベントストリームに変える
         /// </summary>
-        private IObservable<bool> GetChecedChangedAsObservable(TListable checkableItem, LockScope lock_scope)
+        private IObservable<bool> GetChecedChangedAsObservable(TListable checkableItem, LockScope lockScope)
         {
             // Drops changes made while the shared lock is held, i.e. those caused by propagation
             // rather than by the user.
             return checkableItem
                 .CheckChangedAsObservable()
-                .Where(_ => lock_scope.Lock == false);
+                .Where(_ => lockScope.Lock == false);
         }
 
         /// <summary>
@@ -353,20 +353,20 @@ namespace ControlExtensions
                         _listBox);
 
                     //選択されている末尾
-                    var maxSelectedIndex = GetLastEnableItemIndex(
+                    var lastEnableItemIndex = GetLastEnableItemIndex(
                         _listBox);
 
-                    if (maxSelectedIndex == (int?)null)
+                    if (lastEnableItemIndex == (int?)null)
                         return;
 
                     // Past the last enabled row no row holds that index, so the bottom marker of
                     // the last enabled row is shown instead.
-                    if (insertIndex != (int?)null && insertIndex.Value > maxSelectedIndex)
+                    if (insertIndex != (int?)null && insertIndex.Value > lastEnableItemIndex)
                     {
                         //最後の項目のInsertLastを表示させるだけ
                         var listBoxItemTag = GetListBoxItemControl(
                             _listBox,
-                            maxSelectedIndex.Value);
+                            lastEnableItemIndex.Value);
 
                         if (listBoxItemTag != (ListBoxItemTag?)null)
                             listBoxItemTag.ItemControl.InsertLastVisible = true;
