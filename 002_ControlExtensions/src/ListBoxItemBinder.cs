@@ -99,13 +99,13 @@ namespace ControlExtensions
             _listBox.Items.Add(listBoxItem);
 
             //CheckBox選択状態を選択されている項目に適用する
-            var otherCheckDisposable = GetChecedChangedAsObservable(
+            var otherCheckDisposable = GetCheckedChangedAsObservable(
                     checkableItem,
                     lockScope)
                 .SubscribeWithCatch(_ =>
                 {
                     // While this scope is open, check changes raised by SetSelectedCheck are
-                    // filtered out in GetChecedChangedAsObservable.
+                    // filtered out in GetCheckedChangedAsObservable.
                     using (lockScope.CreateLockScope())
                     {
                         // The clicked row's state is read here and copied to every selected row,
@@ -140,7 +140,7 @@ namespace ControlExtensions
         /// <summary>
         /// チェックボックスの変更をイベントストリームに変える
         /// </summary>
-        private IObservable<bool> GetChecedChangedAsObservable(TListable checkableItem, LockScope lockScope)
+        private IObservable<bool> GetCheckedChangedAsObservable(TListable checkableItem, LockScope lockScope)
         {
             // Drops changes made while the shared lock is held, i.e. those caused by propagation
             // rather than by the user.
