@@ -364,7 +364,7 @@ namespace ControlExtensions
                     if (insertIndex != (int?)null && insertIndex.Value > lastEnableItemIndex)
                     {
                         //最後の項目のInsertLastを表示させるだけ
-                        var listBoxItemTag = GetListBoxItemControl(
+                        var listBoxItemTag = GetListBoxItemTag(
                             _listBox,
                             lastEnableItemIndex.Value);
 
@@ -374,7 +374,7 @@ namespace ControlExtensions
                     else if (insertIndex != (int?)null)
                     {
                         //基本的に項目のInsertを表示させる
-                        var listBoxItemTag = GetListBoxItemControl(
+                        var listBoxItemTag = GetListBoxItemTag(
                             _listBox,
                             insertIndex.Value);
 
@@ -489,7 +489,7 @@ namespace ControlExtensions
         /// <summary>
         /// DragAndDropのHighlightに使う
         /// </summary>
-        private static ListBoxItemTag? GetListBoxItemControl(ListBox listBox, int index)
+        private static ListBoxItemTag? GetListBoxItemTag(ListBox listBox, int index)
         {
             // Null when the index is out of range, such as the one-past-end insert index.
             var listBoxItem = listBox.ItemContainerGenerator.ContainerFromIndex(index) as ListBoxItem;
