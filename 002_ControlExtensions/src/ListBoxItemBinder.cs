@@ -207,7 +207,7 @@ namespace ControlExtensions
                     dragStartPoint = point;
 
                     //SelectをListBoxItemのほうに反映させる
-                    if (hitListBoxItem == (ListBoxItem?)null)
+                    if (hitListBoxItem == null)
                     {
                         // Clicking empty space clears the selection.
                         foreach (ListBoxItem item in _listBox.Items)
@@ -244,7 +244,7 @@ namespace ControlExtensions
                                 // The last entry in SelectedItems is used as the range anchor.
                                 var lastItem = _listBox.SelectedItems.Cast<ListBoxItem>().LastOrDefault();
 
-                                if (lastItem != (ListBoxItem?)null)
+                                if (lastItem != null)
                                 {
                                     var index1 = list.IndexOf(hitListBoxItem);
                                     var index2 = list.IndexOf(lastItem);
@@ -279,7 +279,7 @@ namespace ControlExtensions
                 {
                     // Only a press that passed the filters in the mouse-down handler can start a
                     // drag.
-                    if (dragStartPoint == (Point?)null)
+                    if (dragStartPoint == null)
                         return;
 
                     //選択されているのがない場合は無視する
@@ -303,7 +303,7 @@ namespace ControlExtensions
                     //挿入する箇所を求める
                     var lastEnableItemIndex = GetLastEnableItemIndex(_listBox);
 
-                    if (lastEnableItemIndex == (int?)null)
+                    if (lastEnableItemIndex == null)
                         return;
 
                     // A result above the last enabled row means dropping after it.
@@ -324,7 +324,7 @@ namespace ControlExtensions
                     // left unchanged.
                     var indexInsert = insertIndexProperty.Value;
 
-                    if (indexInsert != (int?)null)
+                    if (indexInsert != null)
                     {
                         var selectedIndexes = _listBox.GetSelectedItemsIndex();
 
@@ -356,29 +356,29 @@ namespace ControlExtensions
                     var lastEnableItemIndex = GetLastEnableItemIndex(
                         _listBox);
 
-                    if (lastEnableItemIndex == (int?)null)
+                    if (lastEnableItemIndex == null)
                         return;
 
                     // Past the last enabled row no row holds that index, so the bottom marker of
                     // the last enabled row is shown instead.
-                    if (insertIndex != (int?)null && insertIndex.Value > lastEnableItemIndex)
+                    if (insertIndex != null && insertIndex.Value > lastEnableItemIndex)
                     {
                         //最後の項目のInsertLastを表示させるだけ
                         var listBoxItemTag = GetListBoxItemTag(
                             _listBox,
                             lastEnableItemIndex.Value);
 
-                        if (listBoxItemTag != (ListBoxItemTag?)null)
+                        if (listBoxItemTag != null)
                             listBoxItemTag.ItemControl.InsertLastVisible = true;
                     }
-                    else if (insertIndex != (int?)null)
+                    else if (insertIndex != null)
                     {
                         //基本的に項目のInsertを表示させる
                         var listBoxItemTag = GetListBoxItemTag(
                             _listBox,
                             insertIndex.Value);
 
-                        if (listBoxItemTag != (ListBoxItemTag?)null)
+                        if (listBoxItemTag != null)
                             listBoxItemTag.ItemControl.InsertVisible = true;
                     }
                 }),
@@ -447,7 +447,7 @@ namespace ControlExtensions
 
             var dragOverListBoxItem = hitTestResult?.VisualHit.FindAncestor<ListBoxItem>();
 
-            if (dragOverListBoxItem != (ListBoxItem?)null && dragOverListBoxItem.IsEnabled)
+            if (dragOverListBoxItem != null && dragOverListBoxItem.IsEnabled)
             {
                 // Rows are added directly as ListBoxItems, so the container index equals the item
                 // index.
@@ -494,7 +494,7 @@ namespace ControlExtensions
             // Null when the index is out of range, such as the one-past-end insert index.
             var listBoxItem = listBox.ItemContainerGenerator.ContainerFromIndex(index) as ListBoxItem;
 
-            if (listBoxItem == (ListBoxItem?)null)
+            if (listBoxItem == null)
                 return null;
 
             return listBoxItem.Tag as ListBoxItemTag;
