@@ -413,9 +413,7 @@ namespace ControlExtensions
 
             // Indexes are already ascending, so Max is the last enabled row; null when none is
             // enabled.
-            var lastEnableItemIndex = enableItems.Max();
-
-            return lastEnableItemIndex;
+            return enableItems.Max();
         }
 
         /// <summary>
