@@ -12,9 +12,9 @@ namespace FolderTree
         [DataMember(Name = "FolderOrFileNodeKey", IsRequired = true)]
         private readonly FolderOrFileNodeKey _folderOrFileNodeKey;
 
-        public FileInFolderCompareSetting(FolderOrFileNodeKey folderOrFolderOrFileNodeKey)
+        public FileInFolderCompareSetting(FolderOrFileNodeKey folderOrFileNodeKey)
         {
-            _folderOrFileNodeKey = folderOrFolderOrFileNodeKey;
+            _folderOrFileNodeKey = folderOrFileNodeKey;
         }
 
         public FolderOrFileNodeKey FolderOrFileNodeKey => _folderOrFileNodeKey;
