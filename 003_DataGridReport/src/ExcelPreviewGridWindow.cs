@@ -125,7 +125,7 @@ partial class ExcelPreviewGridWindow
             }
         }
 
-        var emptyRows = new List<DataCellPosition>();
+        var emptyCells = new List<DataCellPosition>();
         for (var r = 0; r < rowCount; r++)
         {
             for (var c = 0; c < columnCount; c++)
@@ -137,10 +137,10 @@ partial class ExcelPreviewGridWindow
 
                 // Results come back row by row, left to right; DataCellPosition takes the column
                 // first.
-                emptyRows.Add(new DataCellPosition(c, r));
+                emptyCells.Add(new DataCellPosition(c, r));
             }
         }
 
-        return emptyRows;
+        return emptyCells;
     }
 }
