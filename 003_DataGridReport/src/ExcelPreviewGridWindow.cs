@@ -114,13 +114,12 @@ partial class ExcelPreviewGridWindow
             var rowSpan = Max(1, Grid.GetRowSpan(element));
             var columnSpan = Max(1, Grid.GetColumnSpan(element));
             var end = (R: row + rowSpan, C: column + columnSpan);
-            (int rowStart, int columnStart) = (row, column);
 
-            for (var i1 = rowStart; i1 < end.R; i1++)
+            for (var r = row; r < end.R; r++)
             {
-                for (var i2 = columnStart; i2 < end.C; i2++)
+                for (var c = column; c < end.C; c++)
                 {
-                    usedCells.Add((i1, i2));
+                    usedCells.Add((r, c));
                 }
             }
         }
