@@ -144,7 +144,7 @@ public partial class ColumnOrRowEditControl : UserControl
     {
         var textChangeBind = Disposable.Empty;
         var nameListLock = new LockScope();
-        TextBoxFocusTarget? targetFocusIndex = null;
+        TextBoxFocusTarget? focusTarget = null;
 
         return new CompositeDisposable(
             namesProperty
@@ -174,10 +174,10 @@ public partial class ColumnOrRowEditControl : UserControl
                         GridNamesList.Children.Add(control);
                         return new CompositeDisposable(
                             control.LoadedAsObservable()
-                                .Where(_ => targetFocusIndex != null && targetFocusIndex.Index == index)
+                                .Where(_ => focusTarget != null && focusTarget.Index == index)
                                 .SubscribeWithCatch(_ =>
                                 {
-                                    control.FocusText(targetFocusIndex?.CaretIndex);
+                                    control.FocusText(focusTarget?.CaretIndex);
                                 }),
                             Observable.Merge(
                                     control.TextLostFocusAsObservable(),
@@ -206,7 +206,7 @@ public partial class ColumnOrRowEditControl : UserControl
                                     }
                                     else
                                     {
-                                        targetFocusIndex = new TextBoxFocusTarget(namesProperty.Value.Length, null);
+                                        focusTarget = new TextBoxFocusTarget(namesProperty.Value.Length, null);
                                         namesProperty.SetValue(namesProperty.Value.Concat([""]).ToArray());
                                     }
                                 }),
@@ -217,7 +217,7 @@ public partial class ColumnOrRowEditControl : UserControl
                                     var currentNames = namesProperty.Value;
                                     // Caret goes to the old end of the previous name, e.g. "ab"
                                     // plus "cd" merges to "abcd" with the caret at 2.
-                                    targetFocusIndex = new TextBoxFocusTarget(index - 1, currentNames[index - 1].Length);
+                                    focusTarget = new TextBoxFocusTarget(index - 1, currentNames[index - 1].Length);
                                     var newArray = currentNames.Where((_, i) => i != index).ToArray();
                                     newArray[index - 1] += text;
                                     namesProperty.SetValue(newArray);
