@@ -38,7 +38,7 @@ public static class ExcelSaveBinder
 
                                                     // The cursor setter is disposed when the handler
                                                     // ends, including when saving throws.
-                                                    using var dis = new MouseCursorSetter();
+                                                    using var cursorSetter = new MouseCursorSetter();
                                                     var fileName = dialog.FileName;
                                                     // ActualWidth and ActualHeight are the rendered
                                                     // pixel sizes, so columns or rows not yet laid out
