@@ -11,9 +11,9 @@ public class GridSplitRatio
 	/// <summary>
 	/// The value is clamped to 0..1; for example 1.5 becomes 1 and -0.2 becomes 0.
 	/// </summary>
-	public GridSplitRatio(double folderTreeRatio)
+	public GridSplitRatio(double ratio)
 	{
-		_ratio = Math.Max(0, Math.Min(1, folderTreeRatio));
+		_ratio = Math.Max(0, Math.Min(1, ratio));
 	}
 
 	public double Ratio => _ratio;
