@@ -51,10 +51,10 @@ public class GridLayoutSelectorColumnOrRow : IGridLayoutSelector
         var invalidControls = new List<T>();
         foreach (var control in controls)
         {
-            var pair = _correspondNameGetter.GetCorrespondName(getName(control));
-            if (pair != null)
+            var matchedName = _correspondNameGetter.GetCorrespondName(getName(control));
+            if (matchedName != null)
             {
-                keyToControl[pair].Add(control);
+                keyToControl[matchedName].Add(control);
             }
             else
             {
