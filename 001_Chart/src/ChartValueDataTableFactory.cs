@@ -73,12 +73,12 @@ public static class ChartValueDataTableFactory
     public static DataTable CreateChartValueDataTable(ChartSeriesSet[] values)
     {
         var dataTable = new DataTable("ChartValues");
-        var sameFileNameValueses = DivideBySameFile(values);
-        for (var i = 0; i < sameFileNameValueses.Length; i++)
+        var groups = DivideBySameFile(values);
+        for (var i = 0; i < groups.Length; i++)
         {
-            var sameFileNameValueses1 = sameFileNameValueses[i];
+            var group = groups[i];
             dataTable.Columns.Add($"FileName{i}", typeof(string));
-            foreach (var cs in sameFileNameValueses1.Values)
+            foreach (var cs in group.Values)
             {
                 // Column names come from the series names, so two series with the same name make
                 // Add throw.
@@ -86,20 +86,20 @@ public static class ChartValueDataTableFactory
             }
         }
 
-        var rowT = dataTable.NewRow();
+        var headerRow = dataTable.NewRow();
         var j = 0;
-        foreach (var sameFileNameValueses1 in sameFileNameValueses)
+        foreach (var group in groups)
         {
-            rowT[j] = ImageDebuggerResource.Properties.Resources.Text_FileName;
+            headerRow[j] = ImageDebuggerResource.Properties.Resources.Text_FileName;
             j++;
-            foreach (var chartSeriesSet in sameFileNameValueses1.Values)
+            foreach (var chartSeriesSet in group.Values)
             {
-                rowT[j] = chartSeriesSet.ChartSeriesKey.SeriesName.Value;
+                headerRow[j] = chartSeriesSet.ChartSeriesKey.SeriesName.Value;
                 j++;
             }
         }
 
-        dataTable.Rows.Add(rowT);
+        dataTable.Rows.Add(headerRow);
 
         // Row count follows the longest series; shorter groups and series fill the rest with empty
         // strings.
@@ -108,13 +108,13 @@ public static class ChartValueDataTableFactory
         {
             var rowValue = dataTable.NewRow();
             j = 0;
-            foreach (var sameFileNameValueses1 in sameFileNameValueses)
+            foreach (var group in groups)
             {
-                rowValue[j] = index < sameFileNameValueses1.FileNames.FileNames.Length
-                    ? sameFileNameValueses1.FileNames.FileNames[index]
+                rowValue[j] = index < group.FileNames.FileNames.Length
+                    ? group.FileNames.FileNames[index]
                     : "";
                 j++;
-                foreach (var chartSeriesSet in sameFileNameValueses1.Values)
+                foreach (var chartSeriesSet in group.Values)
                 {
                     var properties = chartSeriesSet.Properties;
                     rowValue[j] = index >= properties.Length
