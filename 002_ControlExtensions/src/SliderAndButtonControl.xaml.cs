@@ -24,26 +24,26 @@ public partial class SliderAndButtonControl : UserControl
 
     public double Value
     {
-        get => (SliderMain as Slider).Value;
-        set => (SliderMain as Slider).Value = value;
+        get => SliderMain.Value;
+        set => SliderMain.Value = value;
     }
 
     public double Maximum
     {
-        get => (SliderMain as Slider).Maximum;
-        set => (SliderMain as Slider).Maximum = value;
+        get => SliderMain.Maximum;
+        set => SliderMain.Maximum = value;
     }
 
     public double Minimum
     {
-        get => (SliderMain as Slider).Minimum;
-        set => (SliderMain as Slider).Minimum = value;
+        get => SliderMain.Minimum;
+        set => SliderMain.Minimum = value;
     }
 
     public double TickFrequency
     {
-        get => (SliderMain as Slider).TickFrequency;
-        set => (SliderMain as Slider).TickFrequency = value;
+        get => SliderMain.TickFrequency;
+        set => SliderMain.TickFrequency = value;
     }
 
     public string Title
@@ -54,7 +54,7 @@ public partial class SliderAndButtonControl : UserControl
 
     public IObservable<System.Reactive.EventPattern<RoutedPropertyChangedEventArgs<double>>> ValueChangedAsObservable()
     {
-        return (SliderMain as Slider).ValueChangedAsObservable();
+        return SliderMain.ValueChangedAsObservable();
     }
 
     public IDisposable BindSliderAndButton()
