@@ -83,7 +83,7 @@ namespace FolderTree
 
         public void Dispose()
         {
-            ((IDisposable)_effectiveSelectedItems).Dispose();
+            _effectiveSelectedItems.Dispose();
             _filteredItems.Dispose();
             _selectedItems.Dispose();
         }
