@@ -32,7 +32,7 @@ public class SingleMultiSelectProperty<TItem, TSetting, TSingle, TMulti>: IDispo
                 _singleSelector.ValueChangedAsObservable()
                     .Where(_ => !lockScope.Lock)
                     .Where(_ => _itemFactory.GetSingleItem(_selector.Value) != null)
-                    .SubscribeWithCatch(s => _selector.SetValue((TSetting)itemFactory.CreateSingle(s))),
+                    .SubscribeWithCatch(s => _selector.SetValue(itemFactory.CreateSingle(s))),
                 _selector.ValueChangedAsObservable()
                     .SubscribeWithCatch(v =>
                     {
