@@ -24,7 +24,6 @@ public class ControlAndBind<TControl, TBind>: IDisposable
     /// </summary>
     public void Dispose()
     {
-        var bind = _bind;
-        bind.Dispose();
+        _bind.Dispose();
     }
 }
