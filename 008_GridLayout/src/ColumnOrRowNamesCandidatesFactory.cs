@@ -22,7 +22,7 @@ public static class ColumnOrRowNamesCandidatesFactory
         // Only when some name split into two or more parts is the separator kept on the values.
         var hasSeparator = candidateNameLines.Length >= 2;
 
-        var candidates = candidateNameLines
+        return candidateNameLines
             .Select(g => new ColumnOrRowNamesCandidate(g
                 .Select(p => p.Value)
                 .Distinct()
@@ -30,7 +30,6 @@ public static class ColumnOrRowNamesCandidatesFactory
                 .Select(s => hasSeparator ? g.Key == 0 ? s + separator : separator + s : s)
                 .ToArray()))
             .ToArray();
-        return candidates;
     }
 
     /// <summary>
