@@ -34,13 +34,12 @@ public class CheckableMenuItemFactory : IMenuItemFactory
     /// </summary>
     public MenuItem CreateMenuItem()
     {
-        var menuItem = new MenuItem()
+        return new MenuItem()
         {
             IsCheckable = true,
             HorizontalContentAlignment = HorizontalAlignment.Left,
             VerticalContentAlignment = VerticalAlignment.Center
         };
-        return menuItem;
     }
 
     /// <summary>
