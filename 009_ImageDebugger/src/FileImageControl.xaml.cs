@@ -31,17 +31,17 @@ namespace ImageDebugger
             TextBlockFilePath.Text = property.Path.GetDisplayString();
 
             var gridLayoutProperty = new GridLayoutProperty(GridLayoutSetting.Default, g => g.GetGridLayoutSelectorImage());
-            var synchronizeProperty = new ReactiveProperty<bool>(false);
+            var headerVisibleProperty = new ReactiveProperty<bool>(false);
             // Starts the split at ratio zero.
             var gridSplitRatio = new ReactiveProperty<GridSplitRatio>(new GridSplitRatio(0d));
             ListPropertyImageControlBinder.SetFilePropertyBind(
                     property.FileBind, property.CurrentSinglePath, property.FileProperty.Value,
-                    GridImageList, new CellLayoutProperties(gridLayoutProperty, synchronizeProperty, new NullReadonlyReactiveProperty<ICellControlAllocator>(new CellControlGridAllocator()), gridSplitRatio, false)
+                    GridImageList, new CellLayoutProperties(gridLayoutProperty, headerVisibleProperty, new NullReadonlyReactiveProperty<ICellControlAllocator>(new CellControlGridAllocator()), gridSplitRatio, false)
                     );
             return new CompositeDisposable(
                 GridHeaderRowVisibleBinder.BindHeaderVisible(RowFileImageHeader, fileLayoutProperty.ImageHeaderVisible),
                 gridLayoutProperty,
-                synchronizeProperty,
+                headerVisibleProperty,
                 gridSplitRatio,
                 Disposable.Create(() =>
                 {
