@@ -82,7 +82,7 @@ namespace ImageDebugger
                 GridCompareHeaderMenu.Children.Add(headerMenuControl.Control);
             }
 
-            var bindCompositeFileListPropertyBinds = new Func<CompositeFileListPropertyBind[]>(() =>
+            var getBinds = new Func<CompositeFileListPropertyBind[]>(() =>
             {
                 // Maps each displayed property to its display position, for example [B, A] gives
                 // B=0, A=1.
@@ -94,7 +94,7 @@ namespace ImageDebugger
 
             return new CompareGridBindProperty<TProperty, TBind>(
                 fileViewProperty: fileViewProperty,
-                getBinds: bindCompositeFileListPropertyBinds,
+                getBinds: getBinds,
                 filtered: filteredItems,
                 filterTextProperty: filterTextProperty,
                 allocatorProperty: gridAllocateProperty,
@@ -210,11 +210,11 @@ namespace ImageDebugger
                     using (lockScope.CreateLockScope())
                     {
                         var sideBarVisible = sideBarProperty.SideBarVisible.Value;
-                        var splitterWidth = sideBarProperty.SideBarWidth.Value;
+                        var sideBarWidth = sideBarProperty.SideBarWidth.Value;
                         // Column 0 holds the side bar, so hiding it means a zero pixel width
                         // rather than a collapsed element; the stored width is kept for the next
                         // time it is shown.
-                        this.GridEntire.ColumnDefinitions[0].Width = sideBarVisible ? new System.Windows.GridLength(splitterWidth.Pixel, System.Windows.GridUnitType.Pixel) : new System.Windows.GridLength(0, System.Windows.GridUnitType.Pixel);
+                        this.GridEntire.ColumnDefinitions[0].Width = sideBarVisible ? new System.Windows.GridLength(sideBarWidth.Pixel, System.Windows.GridUnitType.Pixel) : new System.Windows.GridLength(0, System.Windows.GridUnitType.Pixel);
                         this.GridEntire.ColumnDefinitions[1].Width = sideBarVisible ? System.Windows.GridLength.Auto : new System.Windows.GridLength(0, System.Windows.GridUnitType.Pixel);
                     }
                 }),
