@@ -156,7 +156,6 @@ namespace ImageDebugger
                                     }
                                     fileViewProperty.ImageFileViewProperties.SideBarProperty.SideBarVisible.SetValue(true);
                                 }))
-                                    .Cast<IDisposable>()
                                     .ToArray());
                             });
                     }),
