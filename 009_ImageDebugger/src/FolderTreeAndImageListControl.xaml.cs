@@ -40,7 +40,7 @@ namespace ImageDebugger
                     folderLayoutProperty.FileSelectMode,
                     (visible, mode) => visible && !mode.IsAllSelected);
             // The upper row stays visible while either the file list or the graph is shown.
-            var graphVisibleProperty = fileVisibleProperty.MergeReadonlyReactiveProperty(folderLayoutProperty.FolderGraphVisible.Visible, (f1, f2) => f1 || f2);
+            var upperRowVisibleProperty = fileVisibleProperty.MergeReadonlyReactiveProperty(folderLayoutProperty.FolderGraphVisible.Visible, (f1, f2) => f1 || f2);
 
             // Highlighting in the chart needs one current file, so it is null in grid layout or
             // when no file is current.
@@ -58,10 +58,10 @@ namespace ImageDebugger
                         // the new set replaces it, so they can carry over to the new selection.
                         var currentValues = contentProperty.FileContentSetProperty.Value;
                         var previousCompositeValue = currentValues.GetCurrentCompositeBindValues();
-                        var previousImageFileContentProperty = currentValues.GetCurrentFileSettings();
+                        var previousFileSettings = currentValues.GetCurrentFileSettings();
                         // Merges the outgoing file settings into the temporary ones, so settings
                         // from the previous selection are kept for the next.
-                        contentProperty.TemporaryFileSettings.SetValue(contentProperty.TemporaryFileSettings.Value.Merge(previousImageFileContentProperty));
+                        contentProperty.TemporaryFileSettings.SetValue(contentProperty.TemporaryFileSettings.Value.Merge(previousFileSettings));
                         // One reference property per selected item; the index i below relies on
                         // both arrays having the same length.
                         var referenceProperty = FileReferenceProperty.CreateReferenceProperties(contentProperty.ReferenceFileProperty, selectedItems.Length);
@@ -85,10 +85,10 @@ namespace ImageDebugger
                     this.RowFolderHeader.BindHeaderVisible(folderLayoutProperty.FolderHeaderVisible),
                     folderLayoutProperty.FolderGraphVisible.Visible.ValueChangedAsObservable().BindFromObservable(visible=>visible?BindFolderGraph(contentProperty, folderLayoutProperty,fileViewProperty.ImageFileViewProperties,highLightChartFile):Disposable.Empty),
                     BindContextMenus(folderLayoutProperty),
-                    fileViewProperty.FolderRatio.BindGridRowSplit(graphVisibleProperty,new ReactiveUtility.NullReadonlyReactiveProperty<bool>(true), GridFolderAndImage, GridImageList),
+                    fileViewProperty.FolderRatio.BindGridRowSplit(upperRowVisibleProperty,new ReactiveUtility.NullReadonlyReactiveProperty<bool>(true), GridFolderAndImage, GridImageList),
                     folderLayoutProperty.FolderGraphVisible.SplitRatio.BindGridColumnSplit(fileVisibleProperty,folderLayoutProperty.FolderGraphVisible.Visible,GridFileListAndGraph,FolderTreeControl),
                     fileVisibleProperty,
-                    graphVisibleProperty,
+                    upperRowVisibleProperty,
                     highLightChartFile,
                     Disposable.Create(()=> 
                     {
