@@ -48,7 +48,7 @@ namespace ImageDebugger
                 .MergeReadonlyReactiveProperty(folderLayoutProperty.FolderImageLayoutProperty.CellAllocatorProperty,
                     (p, allocator) => (allocator is CellControlGridAllocator) ? null : ((p == null) ? null : (IChartFile)new ChartDisplayFile(p)));
 
-            var returnValue = new FolderAndImageListBind(contentProperty,
+            return new FolderAndImageListBind(contentProperty,
                 () => GridImageList.Children.OfType<Grid>().FirstOrDefault(),
                 new CompositeDisposable(
                     FolderTreeControl.Bind(folderTreeProperty),
@@ -96,7 +96,6 @@ namespace ImageDebugger
                         contentProperty.FileBind.SetValue(null);
                     })
                     ));
-            return returnValue;
         }
 
         private IDisposable BindContextMenus(FolderLayoutProperty folderLayoutProperty)=>new CompositeDisposable(
