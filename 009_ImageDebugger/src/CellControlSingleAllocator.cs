@@ -58,7 +58,7 @@ namespace ImageDebugger
             var currentPath = singleAllocateProperties.CurrentPathProperty.CurrentPath;
             // With a null path the first control is shown; an unknown path gives null, so no
             // control is shown.
-            var currentDisplayPathProperty = currentPath.MergeReadonlyReactiveProperty(bindableControls,
+            var currentControlProperty = currentPath.MergeReadonlyReactiveProperty(bindableControls,
                 (p, controls) =>
                     p == null ? controls.FirstOrDefault() : controls.ToDictionary(c => getPath(c.Property), c => c)
                         .TryGetValue(p, out var b)
@@ -66,7 +66,7 @@ namespace ImageDebugger
                         : default(BindableControlWithProperty<TControl, TBind, TProperty>)
             );
             // Holds at most one bound control, or an empty list when nothing is selected.
-            var currentBindProperty = currentDisplayPathProperty.ToReadonlyReactivePropertyForDisposable(b =>
+            var currentBindProperty = currentControlProperty.ToReadonlyReactivePropertyForDisposable(b =>
                 new DisposableList<ControlAndBind<TControl, PropertyAndBind<TProperty, TBind>>>(b == null? Array.Empty<ControlAndBind<TControl, PropertyAndBind<TProperty, TBind>>>() : 
                 new []{new ControlAndBind<TControl,
                         PropertyAndBind<TProperty, TBind>>(b.Control,
@@ -77,7 +77,7 @@ namespace ImageDebugger
             {
                 // With no current control the path is null, and then no key matches in
                 // GetDataCellPosition.
-                var c = currentDisplayPathProperty.Value;
+                var c = currentControlProperty.Value;
                 var tPath = c?.Property != null ? getPath(c.Property) : null;
                 return new SingleGridLayoutGetter<TPath>(tPath);
             }, currentBindProperty, new CompositeDisposable
@@ -127,7 +127,7 @@ namespace ImageDebugger
                         gridCompare.RowDefinitions.Clear();
                     }
                 }),
-                currentDisplayPathProperty,
+                currentControlProperty,
                 currentBindProperty,
                 pathsProperty
             ));
