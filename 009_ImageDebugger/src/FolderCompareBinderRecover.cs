@@ -23,14 +23,14 @@ public class FolderCompareBinderRecover : ICompareBinderRecover
 	{
 		// Folders that no longer exist on disk are dropped so the rest can still be restored; the
 		// saved order of the remaining folders is kept.
-		var paths = _folderSettings.Where(s => Directory.Exists(s.FolderPath)).ToArray();
+		var folderSettings = _folderSettings.Where(s => Directory.Exists(s.FolderPath)).ToArray();
 		// With no surviving folder there is nothing to show, so recovery fails instead of building
 		// an empty grid.
-		if (!paths.Any())
+		if (!folderSettings.Any())
 			throw new CannotRecoverException();
 		// The optional settings may be null after deserialising data saved without them, so each
 		// falls back to its default.
-		return new FolderCompareControlBinder(paths,
+		return new FolderCompareControlBinder(folderSettings,
 			_fileViewSetting ?? FileViewSetting.Default,
 			_compareGridFilterSetting ?? CompareGridFilterSetting.Empty,
 			_folderLayoutSetting ?? FolderLayoutSetting.Default);
