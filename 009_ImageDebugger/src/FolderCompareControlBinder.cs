@@ -41,15 +41,15 @@ public class FolderCompareControlBinder : IMainWindowControlBinder
 				folderLayoutProperty.FileSelectMode)).ToArray();
 		var fileViewProperty = new FileViewProperty(_fileViewSetting, folderLayoutProperty, licenseProperty);
 
-		var folderAndImageListBind = compareGridControl.Bind(folderTreeAndImageListProperties, referenceProperty,
+		var compareGridBindProperty = compareGridControl.Bind(folderTreeAndImageListProperties, referenceProperty,
 			new FolderTreeAndImageListPropertyBinder(folderLayoutProperty), fileViewProperty,
 			_compareGridFilterSetting, licenseProperty);
 		// The composite disposable ends the reference subscription before disposing the two
 		// properties it reads and writes.
 		return (compareGridControl,
-			new ExportableMainControlBind<FolderTreeAndImageListProperty,FolderAndImageListBind>(folderTreeAndImageListProperties, folderAndImageListBind,
+			new ExportableMainControlBind<FolderTreeAndImageListProperty,FolderAndImageListBind>(folderTreeAndImageListProperties, compareGridBindProperty,
 				folderLayoutProperty,fileViewProperty, new CompositeDisposable(referencedBind, referenceFileProperty, referenceProperty)),
-			new FolderCompareBinderRecoverFactory(folderTreeAndImageListProperties, folderAndImageListBind, folderLayoutProperty));
+			new FolderCompareBinderRecoverFactory(folderTreeAndImageListProperties, compareGridBindProperty, folderLayoutProperty));
 
 		// Forwards the current reference's file content into target and switches to the new
 		// reference whenever it changes.
