@@ -33,15 +33,15 @@ public partial class CustomizeLayoutControl : UserControl
 		// displayItems is evaluated once here, so candidates reflect the items at the time the
 		// popup opens.
 		var candidates = ColumnOrRowNamesCandidatesFactory.EnumerateCandidates(cellLayoutBinder.CreateDisplayNameCandidates(displayItems()));
-		var cancel = customLayoutControl.Bind(
+		var customLayoutControlBind = customLayoutControl.Bind(
 			layoutProperty.CellAllocatorProperty, cellLayoutBinder.LayoutSettingProperty, candidates, gridCompare,
 			cellLayoutBinder.HeaderVisible, cellLayoutBinder.HeaderVisibleText
 		);
 		GridCellLayouts.Children.Clear();
 		GridCellLayouts.Children.Add(customLayoutControl);
 		return new CompositeDisposable(
-			OkCancelBinder.BindOkCancel(ButtonOk, ButtonCancel, popUpClosedRequestSubject, cancel.CancellableProperties),
-			cancel
+			OkCancelBinder.BindOkCancel(ButtonOk, ButtonCancel, popUpClosedRequestSubject, customLayoutControlBind.CancellableProperties),
+			customLayoutControlBind
 		);
 	}
 }
