@@ -88,8 +88,8 @@ public static class GridCellAllocator
             layoutSelector.CreatePositionGetter(grid.ActualWidth, grid.ActualHeight, controls);
         // Column header names give the extra header row, and row header names give the extra
         // header column. The header flags and their definition calls are crossed on purpose.
-        IColumnRowHeaderFactory headerColumns = GetHeaderNames(layoutSelector.GetColumnHeaderNames(), showHeaderColumn);
-        IColumnRowHeaderFactory headerRows = GetHeaderNames(layoutSelector.GetRowHeaderNames(), showHeaderRow);
+        IColumnRowHeaderFactory headerColumns = CreateHeaderFactory(layoutSelector.GetColumnHeaderNames(), showHeaderColumn);
+        IColumnRowHeaderFactory headerRows = CreateHeaderFactory(layoutSelector.GetRowHeaderNames(), showHeaderRow);
 
         // The grid is rebuilt from scratch, so old children and definitions must be removed first.
         grid.Children.Clear(); //初期化
@@ -174,7 +174,7 @@ public static class GridCellAllocator
     /// No header is shown when it is turned off, or when the names are null, empty or all blank.
     /// That keeps an empty header row or column from taking space.
     /// </summary>
-    private static IColumnRowHeaderFactory GetHeaderNames(string[]? names, bool showHeader)
+    private static IColumnRowHeaderFactory CreateHeaderFactory(string[]? names, bool showHeader)
     {
         if (!showHeader || names == null)
             return new NullColumnRowHeaderFactory();
