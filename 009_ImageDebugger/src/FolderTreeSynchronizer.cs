@@ -22,7 +22,7 @@ namespace ImageDebugger
 						.Skip(1)
 						.Where(_ => !lockScope.Lock)
 						.Where(_ => fileViewProperty.Synchronize.Value)
-						.SubscribeWithCatch((p1S) =>
+						.SubscribeWithCatch((selectedItems) =>
 						{
 							// The shared lock stops the selections set below from being
 							// re-broadcast to the other folders.
@@ -33,8 +33,8 @@ namespace ImageDebugger
 									// Matching is by Header only. Duplicate headers in the
 									// selection throw, and only nodes visible under the target's
 									// current filter can become selected.
-									var p1SDictionary = p1S.ToDictionary(s => s.Header, s => s);
-									var result = p2.FilteredItems.Value.Where(p => p1SDictionary.ContainsKey(p.Header)).ToArray();
+									var selectedByHeader = selectedItems.ToDictionary(s => s.Header, s => s);
+									var result = p2.FilteredItems.Value.Where(p => selectedByHeader.ContainsKey(p.Header)).ToArray();
 									p2.SelectedItems.SetValue(result);
 								}
 							}
