@@ -90,19 +90,19 @@ public static class ListPropertyImageControlBinder
         bool showFileContentBorder)
     {
         var fileContentProperty = fileContentLoadProperties[index];
-        var contentContainerGrid = new FileContentContainerControl();
-        contentContainerGrid.SetHeader(fileContentProperty.DisplayFilePath.GetPathFromRoot());
-        contentContainerGrid.SetBorderVisible(showFileContentBorder);
+        var contentContainer = new FileContentContainerControl();
+        contentContainer.SetHeader(fileContentProperty.DisplayFilePath.GetPathFromRoot());
+        contentContainer.SetBorderVisible(showFileContentBorder);
         return new BindableControlWithProperty<FileContentContainerControl, FileLoadingBind, DisplayFilePath>(
             new BindableControl<FileContentContainerControl, FileLoadingBind>(
-                contentContainerGrid,
+                contentContainer,
                 () => new FileLoadingBind(
                     fileContentProperty.DisplayFilePath,
                     fileContentProperty.FolderOrFileNodeKey,
                     fileContentProperty.ContentProperty.ToReadonlyReactiveProperty(_ => CreateBindableControl(
                         fileContentLoadProperties,
                         index,
-                        contentContainerGrid,
+                        contentContainer,
                         previousControls,
                         headerVisible)))),
             fileContentProperty.DisplayFilePath);
@@ -115,7 +115,7 @@ public static class ListPropertyImageControlBinder
     private static BindableControl<UIElement, IFileContentPropertyBind> CreateBindableControl(
         FileContentLoadProperty[] fileContentLoadProperties,
         int index,
-        FileContentContainerControl contentContainerGrid,
+        FileContentContainerControl contentContainer,
         UIElement[] previousControls,
         IReadonlyReactiveProperty<bool> headerVisible)
     {
@@ -137,12 +137,12 @@ public static class ListPropertyImageControlBinder
             {
                 // Adding happens inside the bind factory, not at creation, so the control is in
                 // the container only while a bind is alive.
-                contentContainerGrid.AddContentControl(displayControl);
+                contentContainer.AddContentControl(displayControl);
                 return new FileContentPropertyBindWrapper(
                     bindableControl.Bind(),
                     new CompositeDisposable(
-                        contentContainerGrid.Bind(headerVisible),
-                        Disposable.Create(() => contentContainerGrid.RemoveContentControl(displayControl))));
+                        contentContainer.Bind(headerVisible),
+                        Disposable.Create(() => contentContainer.RemoveContentControl(displayControl))));
             });
     }
 
