@@ -31,7 +31,7 @@ public partial class FolderCompareImageLayoutControl : UserControl
 		FolderLayoutProperty folderLayoutProperty,
 		Subject<Unit> popUpClosedRequestSubject)
 	{
-		var gridLayoutSettingProperty = folderLayoutProperty.FolderImageLayoutProperty.GidLayoutProperty.LayoutSettingProperty;
+		var gridLayoutSettingProperty = folderLayoutProperty.FolderImageLayoutProperty.GridLayoutProperty.LayoutSettingProperty;
 		var firstInFolderListProperty = folderTreeAndImageListProperties.FirstOrDefault();
 		// With no folders or no file bind, an empty list of names is used instead of failing.
 		var columnOrRowNameList = ColumnOrRowNamesCandidatesFactory.EnumerateCandidates(

@@ -13,12 +13,12 @@ public class FolderImageLayoutProperty : IDisposable
 	public FolderImageLayoutProperty(FolderImageLayoutSetting imageLayoutSetting)
 	{
 		// The second argument maps each layout setting to its selector image.
-		_gidLayoutProperty = new GridLayoutProperty(imageLayoutSetting.GridLayoutSetting, s => s.GetGridLayoutSelectorImage());
+		_gridLayoutProperty = new GridLayoutProperty(imageLayoutSetting.GridLayoutSetting, s => s.GetGridLayoutSelectorImage());
 		_cellAllocatorProperty = new ReactiveProperty<ICellControlAllocator>(imageLayoutSetting.CellAllocator);
 		_singleSplitRatio = new ReactiveProperty<GridSplitRatio>(imageLayoutSetting.SingleLayoutSetting.GridSplitRatio);
 	}
 
-	public GridLayoutProperty GidLayoutProperty => _gidLayoutProperty;
+	public GridLayoutProperty GridLayoutProperty => _gridLayoutProperty;
 
 	public ReactiveProperty<ICellControlAllocator> CellAllocatorProperty => _cellAllocatorProperty;
 	public ReactiveProperty<GridSplitRatio> SingleSplitRatio => _singleSplitRatio;
@@ -27,17 +27,17 @@ public class FolderImageLayoutProperty : IDisposable
 	/// Builds a new snapshot from the current values, which is used when saving.
 	/// </summary>
 	public FolderImageLayoutSetting GetFolderImageLayoutSetting()
-		=> new(_cellAllocatorProperty.Value, _gidLayoutProperty.LayoutSettingProperty.Value,
+		=> new(_cellAllocatorProperty.Value, _gridLayoutProperty.LayoutSettingProperty.Value,
 			new SingleLayoutSetting(_singleSplitRatio.Value));
 
 	public void Dispose()
 	{
 		_cellAllocatorProperty.Dispose();
 		_singleSplitRatio.Dispose();
-		_gidLayoutProperty.Dispose();
+		_gridLayoutProperty.Dispose();
 	}
 
-	private readonly GridLayoutProperty _gidLayoutProperty;
+	private readonly GridLayoutProperty _gridLayoutProperty;
 	private readonly ReactiveProperty<ICellControlAllocator> _cellAllocatorProperty;
 	private readonly ReactiveProperty<GridSplitRatio> _singleSplitRatio;
 }

@@ -78,7 +78,7 @@ namespace ImageDebugger
                     {
                         // The wait cursor is shown only while the image list is rebuilt for the
                         // new set.
-                        using (new MouseCursorSetter()) ListPropertyImageControlBinder.SetFilePropertyBind(contentProperty.FileBind, contentProperty.CurrentSinglePath, property, GridImageList, new CellLayoutProperties(folderLayoutProperty.FolderImageLayoutProperty.GidLayoutProperty, folderLayoutProperty.ImageHeaderVisible,
+                        using (new MouseCursorSetter()) ListPropertyImageControlBinder.SetFilePropertyBind(contentProperty.FileBind, contentProperty.CurrentSinglePath, property, GridImageList, new CellLayoutProperties(folderLayoutProperty.FolderImageLayoutProperty.GridLayoutProperty, folderLayoutProperty.ImageHeaderVisible,
                             folderLayoutProperty.FolderImageLayoutProperty.CellAllocatorProperty,
                             folderLayoutProperty.FolderImageLayoutProperty.SingleSplitRatio,true));
                     }),
