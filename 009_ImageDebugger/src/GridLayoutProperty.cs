@@ -12,10 +12,10 @@ public class GridLayoutProperty : IDisposable
 {
     private readonly ReactiveProperty<GridLayoutSetting> _layoutSettingProperty;
     private readonly IReadonlyReactiveProperty<IGridLayoutSelector> _layoutSelectorProperty;
-    public GridLayoutProperty(GridLayoutSetting gridLayoutSetting, Func<GridLayoutSetting, IGridLayoutSelector> getGridLayerSelector)
+    public GridLayoutProperty(GridLayoutSetting gridLayoutSetting, Func<GridLayoutSetting, IGridLayoutSelector> getGridLayoutSelector)
     {
         _layoutSettingProperty = new ReactiveProperty<GridLayoutSetting>(gridLayoutSetting);
-        _layoutSelectorProperty = _layoutSettingProperty.ToReadonlyReactiveProperty(l => getGridLayerSelector(l));
+        _layoutSelectorProperty = _layoutSettingProperty.ToReadonlyReactiveProperty(l => getGridLayoutSelector(l));
     }
 
     public ReactiveProperty<GridLayoutSetting> LayoutSettingProperty => _layoutSettingProperty;
