@@ -29,7 +29,7 @@ namespace ImageDebugger
             var control = new FileImageControl();
             return new BindableControl<UIElement, IDisposable>(control, () => control.Bind(property, _fileLayoutProperty));
         }
-        public string FileFolderFilterButtonName => Resources.TuggleButton_FileListHeader;
+        public string FileFolderFilterButtonName => Resources.ToggleButton_FileListHeader;
 
 
         public ICellLayoutBinder<FileImageProperty, IDisposable> CellLayoutBinder => new FileCellLayoutBinder(_fileLayoutProperty);

@@ -1457,9 +1457,9 @@ namespace ImageDebuggerResource.Properties {
             }
         }
         
-        public static string TuggleButton_FileListHeader {
+        public static string ToggleButton_FileListHeader {
             get {
-                return ResourceManager.GetString("TuggleButton_FileListHeader", resourceCulture);
+                return ResourceManager.GetString("ToggleButton_FileListHeader", resourceCulture);
             }
         }
         
