@@ -49,7 +49,7 @@ namespace ImageDebugger
             _fileBind.Dispose();
             _fileProperty.Dispose();
             _currentPath.Dispose();
-            ((IDisposable)_referenceFileProperty).Dispose();
+            _referenceFileProperty.Dispose();
         }
 
         //インターフェイスによる公開

@@ -68,7 +68,7 @@ namespace ImageDebugger
             _fileListVisible.Dispose();
             _imageHeaderVisible.Dispose();
             _graphVisibleProperty.Dispose();
-            ((IDisposable)_isAllSelected).Dispose();
+            _isAllSelected.Dispose();
             _fileSelectMode.Dispose();
             _filterTextProperty.Dispose();
         }
