@@ -17,50 +17,50 @@ public static class ImageProcessLogicalFunctions
     [ImageProcess("ImageProcess_Method_BitwiseAnd", "ImageProcess_Parameter_Scalar")]
     public static MatWrapper BitwiseAndScalar(MatWrapper source, Scalar scalar)
     {
-        var bitwiseOr = new Mat();
+        var result = new Mat();
         // Cv2.BitwiseAnd allocates and fills the result Mat; the inputs are left unchanged.
-        Cv2.BitwiseAnd(source.Mat, scalar, bitwiseOr);
-        return new MatWrapper(bitwiseOr);
+        Cv2.BitwiseAnd(source.Mat, scalar, result);
+        return new MatWrapper(result);
     }
 
     [ImageProcess("ImageProcess_Method_BitwiseAnd", "ImageProcess_Parameter_Image")]
     public static MatWrapper BitwiseAndImage(MatWrapper source1, MatWrapper source2)
     {
-        var bitwiseOr = new Mat();
-        Cv2.BitwiseAnd(source1.Mat, source2.Mat, bitwiseOr);
-        return new MatWrapper(bitwiseOr);
+        var result = new Mat();
+        Cv2.BitwiseAnd(source1.Mat, source2.Mat, result);
+        return new MatWrapper(result);
     }
     
     [ImageProcess("ImageProcess_Method_BitwiseOr", "ImageProcess_Parameter_Scalar")]
     public static MatWrapper BitwiseOrScalar(MatWrapper source, Scalar scalar)
     {
-        var bitwiseOr = new Mat();
-        Cv2.BitwiseOr(source.Mat, scalar, bitwiseOr);
-        return new MatWrapper(bitwiseOr);
+        var result = new Mat();
+        Cv2.BitwiseOr(source.Mat, scalar, result);
+        return new MatWrapper(result);
     }
 
     [ImageProcess("ImageProcess_Method_BitwiseOr", "ImageProcess_Parameter_Image")]
     public static MatWrapper BitwiseOrImage(MatWrapper source1, MatWrapper source2)
     {
-        var bitwiseOr = new Mat();
-        Cv2.BitwiseOr(source1.Mat, source2.Mat, bitwiseOr);
-        return new MatWrapper(bitwiseOr);
+        var result = new Mat();
+        Cv2.BitwiseOr(source1.Mat, source2.Mat, result);
+        return new MatWrapper(result);
     }
 
     [ImageProcess("ImageProcess_Method_BitwiseXor", "ImageProcess_Parameter_Scalar")]
     public static MatWrapper BitwiseXorScalar(MatWrapper source, Scalar scalar)
     {
-        var bitwiseOr = new Mat();
-        Cv2.BitwiseXor(source.Mat, scalar, bitwiseOr);
-        return new MatWrapper(bitwiseOr);
+        var result = new Mat();
+        Cv2.BitwiseXor(source.Mat, scalar, result);
+        return new MatWrapper(result);
     }
 
     [ImageProcess("ImageProcess_Method_BitwiseXor", "ImageProcess_Parameter_Image")]
     public static MatWrapper BitwiseXorImage(MatWrapper source1, MatWrapper source2)
     {
-        var bitwiseOr = new Mat();
-        Cv2.BitwiseXor(source1.Mat, source2.Mat, bitwiseOr);
-        return new MatWrapper(bitwiseOr);
+        var result = new Mat();
+        Cv2.BitwiseXor(source1.Mat, source2.Mat, result);
+        return new MatWrapper(result);
     }
 
     /// <summary>
@@ -69,8 +69,8 @@ public static class ImageProcessLogicalFunctions
     [ImageProcess("ImageProcess_Method_BitwiseNot")]
     public static MatWrapper BitwiseNot(MatWrapper source)
     {
-        var bitwiseOr = new Mat();
-        Cv2.BitwiseNot(source.Mat, bitwiseOr);
-        return new MatWrapper(bitwiseOr);
+        var result = new Mat();
+        Cv2.BitwiseNot(source.Mat, result);
+        return new MatWrapper(result);
     }
 }
