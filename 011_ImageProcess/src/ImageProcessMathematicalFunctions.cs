@@ -13,69 +13,69 @@ public static class ImageProcessMathematicalFunctions
     [ImageProcess("ImageProcess_Method_Add", "ImageProcess_Parameter_Scalar")]
     public static MatWrapper AddScalar(MatWrapper source, Scalar scalar)
     {
-        var bitwiseAdd = new Mat();
+        var result = new Mat();
         // Cv2.Add saturates for integer image types, so 8-bit pixels clip at 255 instead of
         // wrapping.
-        Cv2.Add(source.Mat, scalar, bitwiseAdd);
-        return new MatWrapper(bitwiseAdd);
+        Cv2.Add(source.Mat, scalar, result);
+        return new MatWrapper(result);
     }
     
     [ImageProcess("ImageProcess_Method_Add", "ImageProcess_Parameter_Image")]
     public static MatWrapper AddImage(MatWrapper source1, MatWrapper source2)
     {
-        var bitwiseAdd = new Mat();
-        Cv2.Add(source1.Mat, source2.Mat, bitwiseAdd);
-        return new MatWrapper(bitwiseAdd);
+        var result = new Mat();
+        Cv2.Add(source1.Mat, source2.Mat, result);
+        return new MatWrapper(result);
     }
     
     [ImageProcess("ImageProcess_Method_Subtract", "ImageProcess_Parameter_Scalar")]
     public static MatWrapper SubtractScalar(MatWrapper source, Scalar scalar)
     {
-        var bitwiseSubtract = new Mat();
+        var result = new Mat();
         // Saturates like Add, so 8-bit results below zero clip to 0.
-        Cv2.Subtract(source.Mat, scalar, bitwiseSubtract);
-        return new MatWrapper(bitwiseSubtract);
+        Cv2.Subtract(source.Mat, scalar, result);
+        return new MatWrapper(result);
     }
     
     [ImageProcess("ImageProcess_Method_Subtract", "ImageProcess_Parameter_Image")]
     public static MatWrapper SubtractImage(MatWrapper source1, MatWrapper source2)
     {
-        var bitwiseSubtract = new Mat();
-        Cv2.Subtract(source1.Mat, source2.Mat, bitwiseSubtract);
-        return new MatWrapper(bitwiseSubtract);
+        var result = new Mat();
+        Cv2.Subtract(source1.Mat, source2.Mat, result);
+        return new MatWrapper(result);
     }
 
     [ImageProcess("ImageProcess_Method_Multiply", "ImageProcess_Parameter_Scalar")]
     public static MatWrapper MultiplyScalar(MatWrapper source, Scalar scalar)
     {
-        var bitwiseMultiply = new Mat();
-        Cv2.Multiply(source.Mat, scalar, bitwiseMultiply);
-        return new MatWrapper(bitwiseMultiply);
+        var result = new Mat();
+        Cv2.Multiply(source.Mat, scalar, result);
+        return new MatWrapper(result);
     }
     
     [ImageProcess("ImageProcess_Method_Multiply", "ImageProcess_Parameter_Image")]
     public static MatWrapper MultiplyImage(MatWrapper source1, MatWrapper source2)
     {
-        var bitwiseMultiply = new Mat();
-        Cv2.Multiply(source1.Mat, source2.Mat, bitwiseMultiply);
-        return new MatWrapper(bitwiseMultiply);
+        var result = new Mat();
+        Cv2.Multiply(source1.Mat, source2.Mat, result);
+        return new MatWrapper(result);
     }
 
     [ImageProcess("ImageProcess_Method_Divide", "ImageProcess_Parameter_Scalar")]
     public static MatWrapper DivideScalar(MatWrapper source, Scalar scalar)
     {
-        var bitwiseDivide = new Mat();
+        var result = new Mat();
         // Per OpenCV, dividing integer images by zero yields 0 rather than throwing.
-        Cv2.Divide(source.Mat, scalar, bitwiseDivide);
-        return new MatWrapper(bitwiseDivide);
+        Cv2.Divide(source.Mat, scalar, result);
+        return new MatWrapper(result);
     }
     
     [ImageProcess("ImageProcess_Method_Divide", "ImageProcess_Parameter_Image")]
     public static MatWrapper DivideImage(MatWrapper source1, MatWrapper source2)
     {
-        var bitwiseDivide = new Mat();
-        Cv2.Divide(source1.Mat, source2.Mat, bitwiseDivide);
-        return new MatWrapper(bitwiseDivide);
+        var result = new Mat();
+        Cv2.Divide(source1.Mat, source2.Mat, result);
+        return new MatWrapper(result);
     }
 
     /// <summary>
