@@ -52,8 +52,8 @@ public static class ImageProcessGeometryFunctions
         [ImageNumericParameter(768, 1, 1, int.MaxValue)] int height,
         [ImageEnumParameter(InterpolationFlags.Linear)] InterpolationFlags interpolationFlags)
     {
-        var result = new ResizeSizeParameterBySize(new Size(width, height));
-        return Resize(source, result, interpolationFlags);
+        var size = new ResizeSizeParameterBySize(new Size(width, height));
+        return Resize(source, size, interpolationFlags);
     }
 
     private static MatWrapper Resize(MatWrapper source, IResizeSizeParameter size, InterpolationFlags interpolationFlags)
