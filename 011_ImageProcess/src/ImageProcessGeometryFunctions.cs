@@ -11,10 +11,10 @@ public static class ImageProcessGeometryFunctions
     {
         // Clipping to the image keeps the submatrix in bounds; a region wholly outside gives an
         // empty result.
-        var wrapperRoi = roi.GetRoi(source.Size());
-        var roiA = wrapperRoi.Intersect(new Rect(0, 0, source.Width, source.Height));
+        var requestedRoi = roi.GetRoi(source.Size());
+        var clippedRoi = requestedRoi.Intersect(new Rect(0, 0, source.Width, source.Height));
         // Clone detaches the crop from the source buffer.
-        return new MatWrapper(source.Mat[roiA].Clone());
+        return new MatWrapper(source.Mat[clippedRoi].Clone());
     }
 
     [ImageProcess("ImageProcess_Method_Translate")]
@@ -33,14 +33,14 @@ public static class ImageProcessGeometryFunctions
     public static MatWrapper TranslateCore(MatWrapper source, int x, int y, Scalar backgroundValue)
     {
         var result = new Mat(source.Mat.Size(), source.Mat.Type(), backgroundValue);
-        var wrapperRoi = (new Rect(x, y, source.Width, source.Height)).
+        var destinationRoi = (new Rect(x, y, source.Width, source.Height)).
             Intersect(new Rect(0, 0, source.Width, source.Height));
-        if(wrapperRoi.Width > 0 && wrapperRoi.Height > 0)
+        if(destinationRoi.Width > 0 && destinationRoi.Height > 0)
         {
             // Maps the destination area back to source coordinates, e.g. x=10 copies source
             // columns 0..W-11 to 10..W-1.
-            var sourceRoi = new Rect(wrapperRoi.X - x, wrapperRoi.Y - y, wrapperRoi.Width, wrapperRoi.Height);
-            source.Mat[sourceRoi].CopyTo(result[wrapperRoi]);
+            var sourceRoi = new Rect(destinationRoi.X - x, destinationRoi.Y - y, destinationRoi.Width, destinationRoi.Height);
+            source.Mat[sourceRoi].CopyTo(result[destinationRoi]);
         }
 
         return new MatWrapper(result);
