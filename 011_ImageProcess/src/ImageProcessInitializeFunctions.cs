@@ -23,10 +23,10 @@ public static class ImageProcessInitializeFunctions
     public static MatWrapper CopyAndSetToByRoi(MatWrapper source, IImageProcessParameterRoiDecider roi, Scalar value)
     {
         var result = source.Mat.Clone();
-        var roiA = roi.GetRoi(source.Size());
+        var roiRect = roi.GetRoi(source.Size());
         // The submatrix shares the cloned buffer, so SetTo writes into the result; the region is
         // not clipped and must lie inside the image.
-        using (var roiMat = new Mat(result, roiA))
+        using (var roiMat = new Mat(result, roiRect))
         {
             roiMat.SetTo(value);
         }
