@@ -76,12 +76,12 @@ public static class ImageProcessNormalizeFunctions
         // example, with target 255 and percentile 300, normalizeK is 255 and the scale is 1.
         var normalizeK = Math.Min(targetBrightness, maxBrightness);
         // A percentile of 0 makes this division infinite.
-        var beratK = targetBrightness / normalizeK;
+        var scale = targetBrightness / normalizeK;
 
         var dest = new Mat();
         // The fourth channel is scaled by 1 so alpha is left unchanged. The -1 keeps the source
         // depth, so results saturate at the type's maximum.
-        Cv2.Multiply(source.Mat, new Scalar(beratK, beratK, beratK, 1), dest, 1, -1);
+        Cv2.Multiply(source.Mat, new Scalar(scale, scale, scale, 1), dest, 1, -1);
 
         return new MatWrapper(dest);
     }
