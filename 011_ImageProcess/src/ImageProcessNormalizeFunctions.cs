@@ -65,11 +65,9 @@ public static class ImageProcessNormalizeFunctions
                 .ImageBitsConverter.AvailableHistogramRanges.First();
 
             var values = oneChannel.GetHistogramStepValues(range);
-            var percentileValues =
-                ImagePercentileValueGetter.GetPercentileValue(
-                    new ImagePercentileValues(values, oneChannel.Width * oneChannel.Height),
-                    sourcePercentile);
-            return percentileValues;
+            return ImagePercentileValueGetter.GetPercentileValue(
+                new ImagePercentileValues(values, oneChannel.Width * oneChannel.Height),
+                sourcePercentile);
         }).Max();
 
         // Capping at targetBrightness means the image is only ever brightened or left as is. For
