@@ -151,9 +151,9 @@ namespace ImageProcessScript
             var diagnostics = script.Compile().ToArray();
             
             // Only errors reject the script; warnings and info diagnostics are ignored.
-            var hasError = diagnostics.Where(d => d.Severity == DiagnosticSeverity.Error).ToArray();
-            if (hasError.Any())
-                throw new CompilationErrorException("Compilation error", ImmutableArray.ToImmutableArray(hasError));
+            var errors = diagnostics.Where(d => d.Severity == DiagnosticSeverity.Error).ToArray();
+            if (errors.Any())
+                throw new CompilationErrorException("Compilation error", ImmutableArray.ToImmutableArray(errors));
 
             return new ImageProcessScriptRunner(code, script, outputImageName);
         }
