@@ -58,14 +58,14 @@ public class DataKeyColorValueSet : IDisposable
     public DataKeyColorValueSet AddBeforeWithDispose(string id, IReadonlyReactiveProperty<string> name,
         bool disposeName)
     {
-        var newRoiName = _summaryKey;
-        var newAreaProperty = _gray.AddBefore(id, name, false);
-        var newSumRProperty = _r.AddBefore(id, name, false);
-        var newSumGProperty = _g.AddBefore(id, name, false);
-        var newSumBProperty = _b.AddBefore(id, name, false);
-        var newSumAProperty = _a.AddBefore(id, name, false);
-        return new DataKeyColorValueSet(newRoiName, newAreaProperty, newSumRProperty, newSumGProperty, newSumBProperty,
-            newSumAProperty, new CompositeDisposable(this, disposeName ? name : Disposable.Empty));
+        var summaryKey = _summaryKey;
+        var gray = _gray.AddBefore(id, name, false);
+        var r = _r.AddBefore(id, name, false);
+        var g = _g.AddBefore(id, name, false);
+        var b = _b.AddBefore(id, name, false);
+        var a = _a.AddBefore(id, name, false);
+        return new DataKeyColorValueSet(summaryKey, gray, r, g, b,
+            a, new CompositeDisposable(this, disposeName ? name : Disposable.Empty));
     }
 
     public void Dispose()
