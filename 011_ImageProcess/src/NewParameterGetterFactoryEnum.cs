@@ -49,7 +49,7 @@ namespace ImageProcess
                 _comboBox = new ImageProcessComboBoxControl();
                 // Items are qualified with the enum type name, e.g. enum Foo with value Bar gives
                 // "Foo.Bar"; saved values must use this form.
-                var getter = parameterType
+                var items = parameterType
                     .GetEnumValues()
                     .Cast<object>()
                     .Select(v => v.ToString())
@@ -59,7 +59,7 @@ namespace ImageProcess
                 // With CreateForFirstDefault, an empty or unmatched value presumably falls to the
                 // first enum item.
                 _bind = _comboBox.ComboBoxParameter.BindComboBox(_valueProperty,
-                    SelectableItemGetterFactory.CreateForFirstDefault(getter),
+                    SelectableItemGetterFactory.CreateForFirstDefault(items),
                     v => v.ToDisplayString());
             }
             public Control Control => _comboBox;
