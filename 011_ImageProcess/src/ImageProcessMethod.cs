@@ -58,8 +58,8 @@ public static class ImageProcessMethodEnumerator
         var attribute = method.GetCustomAttribute<ImageProcessAttribute>(false);
         // A method passes the filter only if the attribute is defined, so reaching the throw means
         // the attribute could not be read.
-        var name = attribute ?? throw new InvalidOperationException();
-        var displayNames = name.GetMethodDisplayNames();
+        var imageProcessAttribute = attribute ?? throw new InvalidOperationException();
+        var displayNames = imageProcessAttribute.GetMethodDisplayNames();
         var parameters = method.GetParameters().Select(parameter =>
         {
             var (defaultValueText, parameterGetterFactory) = GetDefaultValueTextAndFactory(parameter);
