@@ -77,7 +77,7 @@ public static class ImageProcessMethodEnumerator
     /// Chooses how the editor builds each parameter; the text is the default shown for that
     /// parameter.
     /// </summary>
-    private static (string DefaultValueText, INewParameterGetterFactory FactoryFactory ) GetDefaultValueTextAndFactory(ParameterInfo parameter)
+    private static (string DefaultValueText, INewParameterGetterFactory ParameterGetterFactory ) GetDefaultValueTextAndFactory(ParameterInfo parameter)
     {
         // Image parameters pick from variables; ImageReferenceAttribute marks ones passed by
         // reference.
