@@ -29,29 +29,29 @@ public class RoiValueSelectProperty<T> : IRoiValueSelectProperty<T>, IDisposable
         _currentViewRoiProperty = getProperty(_currentViewRoi);
         _roiValues = selectableRoiProperty.ToReadonlyReactivePropertyForDisposable(selectableRoiNames =>
         {
-            var summaries = selectableRoiNames.AllRoiSelectorWithNames;
-            var valuesEachRegions = summaries.ToDictionary(r => r.RoiSelector, r =>
+            var roiSelectorWithNames = selectableRoiNames.AllRoiSelectorWithNames;
+            var valuesEachRegions = roiSelectorWithNames.ToDictionary(r => r.RoiSelector, r =>
             {
                 // Region deciders are read at the time the selection changes, so later changes to
                 // the region set take effect only on the next selection change.
                 var regionProperty = rectProperty.Value.ToDictionary(p => p.Key, p => (IReadonlyReactiveProperty<RegionDecider>)p.Value);
                 var roiValuesProperty = new RoiValuesReactiveProperty(_fullImageRoi, _currentViewRoi, regionProperty);
-                var dict = r.RoiSelector.GetRoiValue(roiValuesProperty);
+                var roiProperty = r.RoiSelector.GetRoiValue(roiValuesProperty);
                 // Selectors that resolve to the full image or the current view reuse the shared
                 // property. The wrapper is given an empty disposable, so disposing the dictionary
                 // leaves the shared properties alive.
-                if (dict.Equals(_fullImageRoi))
+                if (roiProperty.Equals(_fullImageRoi))
                 {
                     return new ReadonlyReactivePropertyWithoutDisposable<T>(_fullImageProperty, Disposable.Empty);
                 }
 
-                if (dict.Equals(_currentViewRoi))
+                if (roiProperty.Equals(_currentViewRoi))
                 {
                     return new ReadonlyReactivePropertyWithoutDisposable<T>(_currentViewRoiProperty, Disposable.Empty);
                 }
 
                 // Any other region gets its own derived property.
-                return getProperty(dict);
+                return getProperty(roiProperty);
             });
             return new DictionaryReadonlyProperty<IImageRoiSelector, T>(valuesEachRegions);
         });
