@@ -45,24 +45,24 @@ public static class DifferenceImageConverters
     private static Mat CreateAllEqualMask(Mat source)
     {
         var split = Cv2.Split(source);
-        var allEqualMask = split.Select(_ => new Mat()).ToArray();
+        var channelZeroMasks = split.Select(_ => new Mat()).ToArray();
 
         //必ず3もしくは4なので、using CompositeDisposableで問題ない
         using var composite = new CompositeDisposable(split.Cast<IDisposable>());
-        using var compositeMask = new CompositeDisposable(allEqualMask.Cast<IDisposable>());
+        using var compositeMask = new CompositeDisposable(channelZeroMasks.Cast<IDisposable>());
         var resultMask = new Mat();
 
         for (var i = 0; i < split.Length; i++)
         {
             // Each channel's zero mask is computed first, then they are ANDed together, starting
             // from the first two channels.
-            Cv2.Compare(split[i], 0, allEqualMask[i], CmpTypes.EQ);
+            Cv2.Compare(split[i], 0, channelZeroMasks[i], CmpTypes.EQ);
         }
 
-        Cv2.BitwiseAnd(allEqualMask[0], allEqualMask[1], resultMask);
+        Cv2.BitwiseAnd(channelZeroMasks[0], channelZeroMasks[1], resultMask);
         for (var i = 2; i < split.Length; i++)
         {
-            Cv2.BitwiseAnd(resultMask, allEqualMask[i], resultMask);
+            Cv2.BitwiseAnd(resultMask, channelZeroMasks[i], resultMask);
         }
 
         return resultMask;
