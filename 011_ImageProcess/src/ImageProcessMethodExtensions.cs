@@ -37,9 +37,9 @@ public static class ImageProcessMethodExtensions
     private static string GetNewVariableName(ImageProcessMethod imageProcessMethod,
         ImageProcessVariableListProperty variableList)
     {
-        var returnTypeName = imageProcessMethod.DisplayNames.MethodGroupDisplayName +
+        var baseName = imageProcessMethod.DisplayNames.MethodGroupDisplayName +
                              GetVariableTypeName(imageProcessMethod.ReturnValueType);
-        var removedSpaceText = returnTypeName.Replace(" ", "");
+        var removedSpaceText = baseName.Replace(" ", "");
         // ToDictionary throws if two existing variables already share a code name, so names in the
         // list must stay unique.
         var usedVariableNames = variableList.GetAllVariables().Select(v => v.ValueString.Value.CodeName)
