@@ -35,10 +35,10 @@ namespace ImageProcess
                 new ImageProcessVariableSetting(_id,_typeName, variableName.CodeName) : null;
         }
 
-        public void SetName(string parameterName)
+        public void SetName(string name)
         {
             // Always replaces with a plain name, so a renamed variable becomes saveable.
-            _variableName.SetValue(new ImageProcessVariableName(parameterName));
+            _variableName.SetValue(new ImageProcessVariableName(name));
         }
         
         public void Dispose()
