@@ -12,12 +12,12 @@ namespace ImageProcess
 {
     public class NewParameterGetterFactoryReference : INewParameterGetterFactory
     {
-        private readonly Type _parameter;
+        private readonly Type _parameterType;
         private readonly bool _useReference;
 
         public NewParameterGetterFactoryReference(Type parameter, bool useReference)
         {
-            _parameter = parameter;
+            _parameterType = parameter;
             _useReference = useReference;
         }
 
@@ -28,7 +28,7 @@ namespace ImageProcess
             Func<Size> getImageSize)
         {
             return new NewParameterGetterReference(variableListProperty, ownReturnValue, existValue,
-                _parameter.Name, _useReference);
+                _parameterType.Name, _useReference);
         }
 
         public IImageProcessParameterValueSetting CreateDefaultParameter(
