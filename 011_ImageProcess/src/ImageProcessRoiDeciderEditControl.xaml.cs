@@ -58,16 +58,16 @@ namespace ImageProcess
                     var value = property.Value;
                     // Pixel-based deciders use whole-number steps up to int.MaxValue; ratio
                     // deciders use steps of 0.01 within 0 to 1.
-                    var isOffset = value is ImageProcessParameterRoiDeciderLTWH or ImageProcessParameterRoiDeciderLTRB;
-                    var isLeftTop = value is ImageProcessParameterRoiDeciderLTWH or ImageProcessParameterRoiDeciderLTWHRatio;
-                    TextBlock0.Text = isLeftTop ? ImageDebuggerResource.Properties.Resources.Text_X : ImageDebuggerResource.Properties.Resources.Text_Left;
-                    TextBlock1.Text = isLeftTop ? ImageDebuggerResource.Properties.Resources.Text_Y : ImageDebuggerResource.Properties.Resources.Text_Top;
-                    TextBlock2.Text = isLeftTop ? ImageDebuggerResource.Properties.Resources.Text_SizeWidth : ImageDebuggerResource.Properties.Resources.Text_Right;
-                    TextBlock3.Text = isLeftTop ? ImageDebuggerResource.Properties.Resources.Text_SizeHeight : ImageDebuggerResource.Properties.Resources.Text_Bottom;
+                    var isPixel = value is ImageProcessParameterRoiDeciderLTWH or ImageProcessParameterRoiDeciderLTRB;
+                    var isWidthHeight = value is ImageProcessParameterRoiDeciderLTWH or ImageProcessParameterRoiDeciderLTWHRatio;
+                    TextBlock0.Text = isWidthHeight ? ImageDebuggerResource.Properties.Resources.Text_X : ImageDebuggerResource.Properties.Resources.Text_Left;
+                    TextBlock1.Text = isWidthHeight ? ImageDebuggerResource.Properties.Resources.Text_Y : ImageDebuggerResource.Properties.Resources.Text_Top;
+                    TextBlock2.Text = isWidthHeight ? ImageDebuggerResource.Properties.Resources.Text_SizeWidth : ImageDebuggerResource.Properties.Resources.Text_Right;
+                    TextBlock3.Text = isWidthHeight ? ImageDebuggerResource.Properties.Resources.Text_SizeHeight : ImageDebuggerResource.Properties.Resources.Text_Bottom;
 
-                    var smallChange = isOffset ? 1 : 0.01;
-                    var valueRange = isOffset ? new Range<double>(0, int.MaxValue) : new Range<double>(0, 1);
-                    var style = isOffset ? (INumericalValueStyle)new NumericalDecimalStyle(0) : new NumericalDoubleStyle();
+                    var smallChange = isPixel ? 1 : 0.01;
+                    var valueRange = isPixel ? new Range<double>(0, int.MaxValue) : new Range<double>(0, 1);
+                    var style = isPixel ? (INumericalValueStyle)new NumericalDecimalStyle(0) : new NumericalDoubleStyle();
                     // GetParameters must yield at least four values, because exactly four editors
                     // index into the list.
                     var parameters = value.GetParameters();
