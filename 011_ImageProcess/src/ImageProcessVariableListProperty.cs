@@ -64,9 +64,9 @@ namespace ImageProcess
         {
             // Removal is keyed by id, so the stored instance is the one disposed even if a
             // different instance with the same id is passed.
-            if (_variables.TryGetValue(property.Id,out var tmp))
+            if (_variables.TryGetValue(property.Id,out var storedProperty))
             {
-                tmp.Dispose();
+                storedProperty.Dispose();
                 _variables.Remove(property.Id);
             }
         }
