@@ -34,8 +34,7 @@ public class ImageProcessLineSource
         var returnValue = variables.GetVariableCodeName(_returnVariableId);
         var method = _method.MethodClassName;
         var methodName = _method.Key.MethodCodeName;
-        var code = $"var {returnValue} = {method}.{methodName}({parameters});";
-        return code;
+        return $"var {returnValue} = {method}.{methodName}({parameters});";
     }
 
     /// <summary>
