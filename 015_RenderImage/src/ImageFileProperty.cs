@@ -164,10 +164,10 @@ public class ImageFileProperty : IFileContentProperty
     /// </summary>
     public DataValue? GetCurrentImageData()
     {
-        var point = _imageCoreProperties.Value.DisplayImageProperty.GetCurrentImage().U8C3DisplayImage;
-        return point == null
+        var displayImage = _imageCoreProperties.Value.DisplayImageProperty.GetCurrentImage().U8C3DisplayImage;
+        return displayImage == null
             ? null
-            : DataValue.FromMat(new Mat(point.Mat,
+            : DataValue.FromMat(new Mat(displayImage.Mat,
                 _imageCoreProperties.Value.DisplayImageProperty.OriginalRenderImageProperty.RoiProperty.RoiProperty.Value));
     }
 
@@ -215,9 +215,9 @@ public class ImageFileProperty : IFileContentProperty
             sideBarProperty.ImageSummaryKeysProperty,
             referenceProperties.ShowDifference, referenceProperties.ReferenceImageProperty,
             imageFileSetting.Difference ?? ImageFileDifferenceSetting.Default);
-        var imageHistogramCharProperty = SharableFactory.CreateSharable(() =>
+        var summaryChartProperty = SharableFactory.CreateSharable(() =>
             ChartValuesPropertyFactory.ChartOriginalSummaryProperty(sideBarProperty.DataKeys, imageFilePaths.DisplayFilePath, renderImageProperty.ImageSummariesProperty));
-        return new ImageCoreProperties(renderImageProperty, displayImageProperty, imageHistogramCharProperty,
+        return new ImageCoreProperties(renderImageProperty, displayImageProperty, summaryChartProperty,
             defaultPosition, imageFilePaths, processStatus, imageProcessResult);
     }
 
