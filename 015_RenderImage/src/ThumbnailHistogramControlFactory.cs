@@ -20,10 +20,10 @@ namespace RenderImage
             return (control, OriginalDifferenceParameterSelectorFactory.BindFromDifference(displayImageProperty,
                 selector =>
                 {
-                    ImageSummaryBindParameter image = selector.GetImageSummaryBindParameter(displayImageProperty);
-                    RoiSelectProperty roiSelector = selector.GetRoiSelectorProperty(imageFileViewProperties.SideBarProperty);
+                    ImageSummaryBindParameter summaryBindParameter = selector.GetImageSummaryBindParameter(displayImageProperty);
+                    RoiSelectProperty roiSelectProperty = selector.GetRoiSelectorProperty(imageFileViewProperties.SideBarProperty);
 
-                    return BindThumbnailHistogram(control, image, roiSelector);
+                    return BindThumbnailHistogram(control, summaryBindParameter, roiSelectProperty);
                 }));
         }
 
@@ -32,7 +32,7 @@ namespace RenderImage
         {
             // The range parameters outlive each region rebinding and are disposed only with the
             // whole binding.
-            var yProperty = imageSummaryBindParameter.GetHistogramRangeDrawParameters();
+            var rangeDrawParameters = imageSummaryBindParameter.GetHistogramRangeDrawParameters();
 
             return new CompositeDisposable(OriginalDifferenceParameterSelectorFactory.BindFromRoiSelector(roiSelectorProperty.RoiSelectorProperty,
                 roiSelector =>
@@ -41,8 +41,8 @@ namespace RenderImage
 
                     // The histogram source is created per region selector, so it is disposed with
                     // that inner binding.
-                    return new CompositeDisposable(control.Bind(yProperty, histogramSource), histogramSource);
-                }), yProperty);
+                    return new CompositeDisposable(control.Bind(rangeDrawParameters, histogramSource), histogramSource);
+                }), rangeDrawParameters);
         }
     }
 }
