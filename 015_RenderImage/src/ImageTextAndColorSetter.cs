@@ -13,10 +13,10 @@ namespace RenderImage
       // The text is written to the control first, and its line count then decides the font size,
       // so these two steps must stay in this order.
       var text = SetTextAndColor(pixelValueControl, addPoint, renderImageProperty);
-      var slashCount = text.Split(System.Environment.NewLine, System.StringSplitOptions.RemoveEmptyEntries).Length;
+      var lineCount = text.Split(System.Environment.NewLine, System.StringSplitOptions.RemoveEmptyEntries).Length;
       // Four or more lines use a smaller font. With a point 80 wide, 4 lines give 80 / 8 = 10 and
       // 3 lines give 80 / 5 = 16.
-      double sizeRatio = (slashCount >= 4) ? 8.0 : 5.0;
+      double sizeRatio = (lineCount >= 4) ? 8.0 : 5.0;
       pixelValueControl.TextFontSize = controlImagePosition.PointSizeInControl.Width / sizeRatio;
       SetTextBlockPosition(controlImagePosition, addPoint, pixelValueControl);
     }
@@ -47,8 +47,8 @@ namespace RenderImage
         renderImageProperty.GetPointText(point));
 
       // At takes row then column, so Y comes before X. The three channels are averaged.
-      var brightness = renderImageProperty.U8C3DisplayImage?.Mat.At<OpenCvSharp.Vec3b>(point.Y, point.X);
-      var textColor = brightness == null ? Colors.Black : GetTextColor(new double[] { brightness.Value.Item0, brightness.Value.Item1, brightness.Value.Item2 }.Average());
+      var pixel = renderImageProperty.U8C3DisplayImage?.Mat.At<OpenCvSharp.Vec3b>(point.Y, point.X);
+      var textColor = pixel == null ? Colors.Black : GetTextColor(new double[] { pixel.Value.Item0, pixel.Value.Item1, pixel.Value.Item2 }.Average());
       return (text, textColor);
     }
     /// <summary>
