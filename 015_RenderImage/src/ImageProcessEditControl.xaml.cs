@@ -166,7 +166,7 @@ public partial class ImageProcessEditControl : UserControl
                         {
                             // ImageProcessMethodの選択はCodeGeneratingが走ることがあるので、
                             // MouseCursorSetterでカーソルを砂時計にして待つ。
-                            using var mouseCursoreSeter = new MouseCursorSetter();
+                            using var mouseCursorSetter = new MouseCursorSetter();
                             // The source is taken before the new line is added, so the editor gets
                             // the recipe as it was without that step.
                             var source = imageProcessProperties.ToSource();
