@@ -75,11 +75,11 @@ public class ImageProcessProperties : IDisposable
         {
             // A new step that yields a MatWrapper becomes the shown image; if no line yields one,
             // the selection stays as it was.
-            var returnValue = imageProcessLines.LastOrDefault(l => l.ReturnValue.TypeName == "MatWrapper");
+            var lastImageLine = imageProcessLines.LastOrDefault(l => l.ReturnValue.TypeName == "MatWrapper");
 
-            if (returnValue is not null)
+            if (lastImageLine is not null)
             {
-                _returnImage.SetValue(returnValue.ReturnValue.Id);
+                _returnImage.SetValue(lastImageLine.ReturnValue.Id);
             }
         }
 
@@ -101,18 +101,18 @@ public class ImageProcessProperties : IDisposable
 
         foreach (var line in updateImageProcessLines)
         {
-            foreach (var pair in line.Parameters.Value.Values)
+            foreach (var parameter in line.Parameters.Value.Values)
             {
-                if (pair.ParameterValue.Value is ImageProcessParameterValuePropertyReference reference)
+                if (parameter.ParameterValue.Value is ImageProcessParameterValuePropertyReference reference)
                 {
                     if (removeVariables.ContainsKey(reference.Variable))
                     {
                         // Repoints a reference to a deleted result to the first remaining
                         // compatible variable, excluding every deleted variable and the line's own
                         // result. First throws if none is left.
-                        var c = Variables.GetSelectableVariables(pair.Definition.ParameterInfo.ParameterType.Name, [.. removeVariables.Select(p => p.Key), line.ReturnValue]).First();
+                        var c = Variables.GetSelectableVariables(parameter.Definition.ParameterInfo.ParameterType.Name, [.. removeVariables.Select(p => p.Key), line.ReturnValue]).First();
                         var v = new ImageProcessParameterValuePropertyReference(c);
-                        pair.ParameterValue.SetValue(v);
+                        parameter.ParameterValue.SetValue(v);
                     }
                 }
             }
