@@ -116,10 +116,10 @@ public partial class DifferenceColorMapControl
     /// </summary>
     private IDisposable BindHistogram(RenderImageProperty renderImageProperty, DifferenceImageProperty differenceImageProperty) {
         var parameter = ImageSummaryBindParameter.CreateDifference(differenceImageProperty, renderImageProperty);
-        var histogramRangeProperty = parameter.GetHistogramRangeDrawParameters();
+        var rangeDrawParameters = parameter.GetHistogramRangeDrawParameters();
         return new CompositeDisposable(
-            ImageInformationBinder.BindHistogram(new ImageFullRoiSelector(), parameter.HistogramProperty, histogramRangeProperty, HistogramDrawControl),
-            histogramRangeProperty
+            ImageInformationBinder.BindHistogram(new ImageFullRoiSelector(), parameter.HistogramProperty, rangeDrawParameters, HistogramDrawControl),
+            rangeDrawParameters
         );
     }
 
