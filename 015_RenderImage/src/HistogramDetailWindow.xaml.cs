@@ -34,11 +34,11 @@ public partial class HistogramDetailWindow {
                     // One step series is shown as a single count column; otherwise columns are
                     // named R, G, B, A in order, so more than four series would overrun this
                     // array.
-                    var createColumnNames = v.StepValues.Count == 1 ? new[] { ImageDebuggerResource.Properties.Resources.Text_Count } : new[] { "R", "G", "B", "A"};
+                    var columnNames = v.StepValues.Count == 1 ? new[] { ImageDebuggerResource.Properties.Resources.Text_Count } : new[] { "R", "G", "B", "A"};
                     dataTable.Columns.Add(new DataColumn(ImageDebuggerResource.Properties.Resources.Text_PixelValue));
 
                     for (int i = 0; i < v.StepValues.Count; i++) {
-                        dataTable.Columns.Add(new DataColumn(createColumnNames[i]));
+                        dataTable.Columns.Add(new DataColumn(columnNames[i]));
                     }
 
                     // Every row takes its step start from the first series, assuming all series
