@@ -108,15 +108,15 @@ public static class ImageFooterAndThumbnailBinder
                         // Tells the splitter whether any thumbnail is visible, so the thumbnail
                         // column can be hidden when none are. The property is disposed together
                         // with this binding.
-                        var existPropertyAndFactories = new ReactiveProperty<bool>(visibleFactories.Any());
+                        var anyThumbnailVisible = new ReactiveProperty<bool>(visibleFactories.Any());
                         return new CompositeDisposable(
                             GridSplitBinder.BindGridColumnSplit(imageThumbnailProperty.ThumbnailRatio,
-                                existPropertyAndFactories, new NullReadonlyReactiveProperty<bool>(true),
+                                anyThumbnailVisible, new NullReadonlyReactiveProperty<bool>(true),
                                 gridColumnSplit, gridImage),
                             BindThumbnailControl(imageFileViewProperties, displayImageProperty,
                                 visibleFactories,
                                 stackPanelThumbnail),
-                            existPropertyAndFactories);
+                            anyThumbnailVisible);
                     }));
     }
 
