@@ -14,11 +14,11 @@ public static class DataContractJsonExtensions
         // from the previous one.
         using (var fileStream = new FileStream(path, FileMode.Create, FileAccess.Write))
         {
-            SerializeJsonFromStream(value, fileStream);
+            SerializeJsonToStream(value, fileStream);
         }
     }
 
-    public static void SerializeJsonFromStream(object value, Stream stream)
+    public static void SerializeJsonToStream(object value, Stream stream)
     {
         // ownsStream: true makes disposing the writer also close the stream, so the caller's
         // stream is unusable afterwards.
