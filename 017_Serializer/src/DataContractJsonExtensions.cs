@@ -56,9 +56,9 @@ public static class DataContractJsonExtensions
         }
     }
 
-    public static T DeserializeJsonFromStream<T>(Stream fileStream)
+    public static T DeserializeJsonFromStream<T>(Stream stream)
     {
-        using (var jsonReader = JsonReaderWriterFactory.CreateJsonReader(fileStream, XmlDictionaryReaderQuotas.Max))
+        using (var jsonReader = JsonReaderWriterFactory.CreateJsonReader(stream, XmlDictionaryReaderQuotas.Max))
         {
             var jsonSerializer = new DataContractJsonSerializer(typeof(T));
             return (T)jsonSerializer.ReadObject(jsonReader);
