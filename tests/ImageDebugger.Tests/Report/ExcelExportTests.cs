@@ -127,18 +127,18 @@ public class ExcelExportTests
     {
         var widths = Enumerable.Repeat(65.0, 30).ToArray();
         var heights = Enumerable.Repeat(20.0, 5).ToArray();
-        var sheet = SaveAndRead(widths, heights,
+        var saved = SaveAndRead(widths, heights,
         [
             new(27, 2, 2, 2, "folder"),
             new(25, 4, 1, 1, "z"),
             new(0, 0, 1, 3, "rows"),
         ]);
 
-        Assert.Equal(new Dictionary<string, string> { ["A1"] = "rows", ["AB3"] = "folder", ["Z5"] = "z" }, sheet.Texts);
-        Assert.Equal(["A1:A3", "AB3:AC4"], sheet.Merges);
+        Assert.Equal(new Dictionary<string, string> { ["A1"] = "rows", ["AB3"] = "folder", ["Z5"] = "z" }, saved.Texts);
+        Assert.Equal(["A1:A3", "AB3:AC4"], saved.Merges);
         // Pixels become character widths ((65 - 1) / 8 + 0.2) and points (20 px at 96 dpi = 15 pt).
-        Assert.All(sheet.Sheet.Descendants<Column>(), c => Assert.Equal(8.2, c.Width!.Value, 6));
-        Assert.Equal(30, sheet.Sheet.Descendants<Column>().Count());
-        Assert.All(sheet.Sheet.Descendants<Row>(), r => Assert.Equal(15, r.Height!.Value, 6));
+        Assert.All(saved.Sheet.Descendants<Column>(), c => Assert.Equal(8.2, c.Width!.Value, 6));
+        Assert.Equal(30, saved.Sheet.Descendants<Column>().Count());
+        Assert.All(saved.Sheet.Descendants<Row>(), r => Assert.Equal(15, r.Height!.Value, 6));
     }
 }
