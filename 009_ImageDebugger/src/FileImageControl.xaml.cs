@@ -22,7 +22,7 @@ namespace ImageDebugger
             InitializeComponent();
         }
         /// <summary>
-        /// Builds a private grid layout, sync flag and split ratio for this one file, so its view
+        /// Builds a private grid layout, header flag and split ratio for this one file, so its view
         /// does not follow the shared list settings.
         /// </summary>
         public IDisposable Bind(FileImageProperty property, FileLayoutProperty fileLayoutProperty)
