@@ -23,11 +23,12 @@ public static class ImageProcessInitializeFunctions
     public static MatWrapper CopyAndSetToByRoi(MatWrapper source, IImageProcessParameterRoiDecider roi, Scalar value)
     {
         var result = source.Mat.Clone();
-        var roiRect = roi.GetRoi(source.Size());
+        var roiRect = roi.GetRoi(source.Size()).Intersect(new Rect(0, 0, source.Width, source.Height));
         // The submatrix shares the cloned buffer, so SetTo writes into the result; the region is
-        // not clipped and must lie inside the image.
-        using (var roiMat = new Mat(result, roiRect))
+        // clipped to the image, and an empty intersection sets nothing.
+        if (roiRect.Width > 0 && roiRect.Height > 0)
         {
+            using var roiMat = new Mat(result, roiRect);
             roiMat.SetTo(value);
         }
 

@@ -30,9 +30,9 @@ public static class ImageProcessNormalizeFunctions
         var checkRegion = template.Mat[roiOfTemplate];
         using var result = new Mat();
         Cv2.MatchTemplate(matchTarget.Mat, checkRegion, result, method, null);
-        // Takes the maximum location. That suits the default CCoeffNormed; for the SqDiff modes
-        // the best match is the minimum.
-        Cv2.MinMaxLoc(result, out Point _, out var location);
+        // The best match is the minimum location for the SqDiff modes and the maximum for the others.
+        Cv2.MinMaxLoc(result, out Point minLocation, out var maxLocation);
+        var location = method is TemplateMatchModes.SqDiff or TemplateMatchModes.SqDiffNormed ? minLocation : maxLocation;
         // Centred offset of the region. For example, a 640-wide target and a 100-wide region give
         // (640-100)/2 = 270, with integer division.
         var targetCheckRegionLeft = (matchTarget.Width - checkRegion.Width) / 2;
@@ -58,7 +58,8 @@ public static class ImageProcessNormalizeFunctions
         var channels = source.Mat.Split();
         // Disposes the split channel Mats when the method exits.
         using var disposables = new CompositeDisposable(channels);
-        var maxBrightness = channels.Select(oneChannel =>
+        // Only the colour channels are measured, so the alpha of a BGRA image does not decide.
+        var maxBrightness = channels.Take(3).Select(oneChannel =>
         {
             // Uses the first histogram range available for the channel's pixel type.
             var range = ImageTypeConverters.GetConverter(oneChannel.Type(), oneChannel)
@@ -73,8 +74,8 @@ public static class ImageProcessNormalizeFunctions
         // Capping at targetBrightness means the image is only ever brightened or left as is. For
         // example, with target 255 and percentile 300, normalizeK is 255 and the scale is 1.
         var normalizeK = Math.Min(targetBrightness, maxBrightness);
-        // A percentile of 0 makes this division infinite.
-        var scale = targetBrightness / normalizeK;
+        // A percentile of 0 leaves the image as it is.
+        var scale = maxBrightness == 0 ? 1 : targetBrightness / normalizeK;
 
         var dest = new Mat();
         // The fourth channel is scaled by 1 so alpha is left unchanged. The -1 keeps the source

@@ -38,14 +38,16 @@ namespace ImageProcess
                 ComboBoxRoiDecider.Items.Add(v.GetDisplayName());
             }
 
-            // The Observable.Return branch runs once at bind time to select the current type, and
-            // emits null so the current value is shown without being overwritten.
+            // The current type is selected before the selection is observed, so only the user's
+            // choice of another type converts the value. The Observable.Return branch emits null
+            // once at bind time, so the current value is shown without being overwritten.
+            ComboBoxRoiDecider.SelectedIndex = selectableRoiDeciders.Select(v => v.GetType()).ToList().IndexOf(property.Value.GetType());
             return Observable
                 .Merge(
                     ComboBoxRoiDecider
                         .SelectionChangedAsObservable()
                         .Select(_ => GetNewRoiDecider(property.Value, imageSize, selectableRoiDeciders[ComboBoxRoiDecider.SelectedIndex])),
-                    Observable.Return(default(IImageProcessParameterRoiDecider)).Do(_ => { ComboBoxRoiDecider.SelectedIndex = selectableRoiDeciders.Select(v => v.GetType()).ToList().IndexOf(property.Value.GetType()); }))
+                    Observable.Return(default(IImageProcessParameterRoiDecider)))
                 .BindFromObservable(newValue =>
                 {
                     // Null only comes from the initial selection pass; any real decider replaces

@@ -123,11 +123,27 @@ public class ImageProcessFunctionTests
         Assert.Equal(new Vec3b(100, 255, 50), normalized.Mat.At<Vec3b>(5, 5));
         Assert.Equal(new Vec3b(100, 255, 50), normalized.Mat.At<Vec3b>(0, 0));
 
-        // The 5x5 template around the spot is found at (1,1) and moved to the centre (7,7).
+        // Alpha is not measured and keeps its values, so a BGRA image is normalized like its BGR twin.
+        using var colorWithAlpha = new MatWrapper(color.Mat.CvtColor(ColorConversionCodes.BGR2BGRA));
+        colorWithAlpha.Mat.Set(9, 9, new Vec4b(20, 51, 10, 30));
+        using var normalizedWithAlpha = ImageProcessNormalizeFunctions.NormalizeBrightness(colorWithAlpha, 97, 255);
+        Assert.Equal((new Vec4b(100, 255, 50, 255), new Vec4b(100, 255, 50, 30)),
+            (normalizedWithAlpha.Mat.At<Vec4b>(5, 5), normalizedWithAlpha.Mat.At<Vec4b>(9, 9)));
+
+        // A mostly black image has a percentile of 0 and is left as it is.
+        using var dark = Gray(10, 10, (1, 1, 100), (2, 2, 100));
+        using var normalizedDark = ImageProcessNormalizeFunctions.NormalizeBrightness(dark, 97, 255);
+        Assert.Equal((100, 0), (At(normalizedDark, 1, 1), At(normalizedDark, 0, 0)));
+
+        // The 5x5 template around the spot is found at (1,1) and moved to the centre (7,7), at the
+        // maximum of CCoeffNormed and at the minimum of SqDiffNormed.
         using var spot = Gray(20, 20, (3, 3, 255), (2, 3, 100));
-        using var aligned = ImageProcessNormalizeFunctions.AlignPosition(spot, spot, spot,
-            new ImageProcessParameterRoiDeciderLTWH(1, 1, 5, 5), TemplateMatchModes.CCoeffNormed, new Scalar(0));
-        Assert.Equal((255, 100, 0), (At(aligned, 9, 9), At(aligned, 8, 9), At(aligned, 3, 3)));
+        foreach (var method in new[] { TemplateMatchModes.CCoeffNormed, TemplateMatchModes.SqDiffNormed })
+        {
+            using var aligned = ImageProcessNormalizeFunctions.AlignPosition(spot, spot, spot,
+                new ImageProcessParameterRoiDeciderLTWH(1, 1, 5, 5), method, new Scalar(0));
+            Assert.Equal((255, 100, 0), (At(aligned, 9, 9), At(aligned, 8, 9), At(aligned, 3, 3)));
+        }
     }
 
     [Fact]
@@ -151,6 +167,11 @@ public class ImageProcessFunctionTests
         using var source = Gray(4, 4);
         using var set = ImageProcessInitializeFunctions.CopyAndSetToByRoi(source, new ImageProcessParameterRoiDeciderLTRB(1, 1, 3, 3), new Scalar(9));
         Assert.Equal((4, 9, 0, 0), (Cv2.CountNonZero(set.Mat), At(set, 2, 2), At(set, 3, 3), Cv2.CountNonZero(source.Mat)));
+        // A region past the edge sets the part inside; one wholly outside sets nothing.
+        using var setPastEdge = ImageProcessInitializeFunctions.CopyAndSetToByRoi(source, new ImageProcessParameterRoiDeciderLTWH(2, 3, 5, 5), new Scalar(9));
+        Assert.Equal((2, 9), (Cv2.CountNonZero(setPastEdge.Mat), At(setPastEdge, 3, 3)));
+        using var setOutside = ImageProcessInitializeFunctions.CopyAndSetToByRoi(source, new ImageProcessParameterRoiDeciderLTWH(5, 5, 2, 2), new Scalar(9));
+        Assert.Equal(0, Cv2.CountNonZero(setOutside.Mat));
         using var mask = Gray(4, 4, (0, 3, 1));
         using var masked = ImageProcessInitializeFunctions.CopyAndSetToByMaskImage(source, mask, new Scalar(8));
         Assert.Equal((1, 8), (Cv2.CountNonZero(masked.Mat), At(masked, 0, 3)));
