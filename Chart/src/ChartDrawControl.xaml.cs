@@ -137,16 +137,11 @@ public partial class ChartDrawControl
                 if (file != null && values.Select((v, i) => new KeyValuePair<IChartFile, int>(v.ChartFile, i)).ToDictionary(p => p.Key, p => p.Value)
                     .TryGetValue(file, out var index))
                 {
-                    // A missing value puts the marker at 0 rather than leaving a gap.
-                    highLight.Points.Add(new(index, values[index].ValueProperty.Value.GetValueOrDefault()));
+                    // A missing value puts the marker at NaN, leaving a gap as the line does.
+                    highLight.Points.Add(new(index, values[index].ValueProperty.Value ?? double.NaN));
                     return values[index].ValueProperty.ValueChangedAsObservable().SubscribeWithCatch(v =>
                     {
-                        if (v != null)
-                        {
-                            // A null value leaves the marker where it was and only redraws.
-                            highLight.Points[0] = new(index, v.Value);
-                        }
-
+                        highLight.Points[0] = new(index, v ?? double.NaN);
                         model.InvalidatePlot(true);
                     });
                 }

@@ -26,6 +26,7 @@ public class DisplayImageProperty : IDisposable
     private readonly IReadonlyReactiveProperty<DifferenceImageProperty?> _differenceImageReactiveProperty;
     private DifferenceAndReference? _differenceAndReference;
     private readonly IReadonlyReactiveProperty<RenderImageProperty?> _canShowDifference;
+    private readonly ImageFileDifferenceSetting _differenceSetting;
     private readonly IDisposable _bind;
     private CancellableTask<DifferenceImageProperty?>? _cancellableTask;
     private bool _isDisposed = false;
@@ -38,6 +39,7 @@ public class DisplayImageProperty : IDisposable
         ImageFileDifferenceSetting differenceSetting)
     {
         _originalRenderImageProperty = renderImageProperty;
+        _differenceSetting = differenceSetting;
 
         _currentRenderImageProperty = new ReactiveProperty<IRenderImageProperty>(new NullRenderImageProperty());
         // Yields null whenever the current image is not a difference image, so consumers see the
@@ -122,11 +124,11 @@ public class DisplayImageProperty : IDisposable
     public IReadonlyReactiveProperty<RenderImageProperty?> CanShowDifference => _canShowDifference;
 
     /// <summary>
-    /// Returns null until a difference has been computed at least once.
+    /// Returns the setting the image was opened with until a difference has been computed.
     /// </summary>
-    public ImageFileDifferenceSetting? GetImageFileDifferenceSetting()
+    public ImageFileDifferenceSetting GetImageFileDifferenceSetting()
     {
-        return _differenceAndReference?.DifferenceImageProperty.ViewProperty.GetImageFileDifferenceSetting();
+        return _differenceAndReference?.DifferenceImageProperty.ViewProperty.GetImageFileDifferenceSetting() ?? _differenceSetting;
     }
 
     public IRenderImageProperty GetCurrentImage()

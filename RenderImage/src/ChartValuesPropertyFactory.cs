@@ -1,4 +1,5 @@
 using System.Reactive.Disposables;
+using System.Reactive.Linq;
 using ImageInterface;
 using Chart;
 using ControlExtensions;
@@ -26,36 +27,44 @@ public static class ChartValuesPropertyFactory
         DisplayFilePath displayFilePath,
         Sharable<IRoiValueSelectProperty<ImageSummaryList>> summariesProperty)
     {
-        // Rebuilt whenever the region list changes; the previous value is disposed by the
-        // ForDisposable conversion.
-        return dataKeyImageSet
-            .RegionList
-            .Property
-            .ToReadonlyReactivePropertyForDisposable(regions =>
-            {
-                var imageSummaryProperty = GetSummaryValues(
-                    dataKeyImageSet.Information,
-                    new ImageFullRoiSelector(),
-                    displayFilePath,
-                    summariesProperty);
+        // Rebuilt whenever the region list or the summary keys of any of its sets change, as each
+        // build reads the keys once; the property disposes the previous value.
+        var regionList = dataKeyImageSet.RegionList.Property;
+        var chartValues = new ReactivePropertyForDisposable<ChartValuesProperty>(CreateChartValues(regionList.Value));
+        var bind = regionList.ValueChangedAsObservable()
+            .Select(regions => new[] { dataKeyImageSet.Information, dataKeyImageSet.CurrentView.Information }
+                .Concat(regions.Values.Values.Select(r => r.Information))
+                .Select(information => information.Summary.ValueSets.ValueChangedAsObservable())
+                .CombineLatest(_ => regions))
+            .Switch()
+            .Skip(1)
+            .Subscribe(regions => chartValues.SetValue(CreateChartValues(regions)));
+        return new ReadonlyReactivePropertyWithBind<ChartValuesProperty>(chartValues, bind);
 
-                var currentSummaryProperty = GetSummaryValues(
-                    dataKeyImageSet.CurrentView.Information,
-                    new ImageCurrentRoiSelector(),
-                    displayFilePath,
-                    summariesProperty);
+        ChartValuesProperty CreateChartValues(DisposableDictionary<RegionKey, DataKeyRegionSet> regions)
+        {
+            var imageSummaryProperty = GetSummaryValues(
+                dataKeyImageSet.Information,
+                new ImageFullRoiSelector(),
+                displayFilePath,
+                summariesProperty);
 
-                // Order is whole image, then current view, then each region in dictionary order.
-                return ChartValuesProperty.MergeAll(new[] { imageSummaryProperty, currentSummaryProperty }
-                    .Concat(regions.Values.Select(p =>
-                        GetSummaryValues(p.Value.Information, p.Value.RoiSelector, displayFilePath, summariesProperty))).ToArray());
+            var currentSummaryProperty = GetSummaryValues(
+                dataKeyImageSet.CurrentView.Information,
+                new ImageCurrentRoiSelector(),
+                displayFilePath,
+                summariesProperty);
 
-            });
+            // Order is whole image, then current view, then each region in dictionary order.
+            return ChartValuesProperty.MergeAll(new[] { imageSummaryProperty, currentSummaryProperty }
+                .Concat(regions.Values.Select(p =>
+                    GetSummaryValues(p.Value.Information, p.Value.RoiSelector, displayFilePath, summariesProperty))).ToArray());
+        }
     }
 
     /// <summary>
-    /// Keys are read once from the summary's value at creation time; keys appearing later are not
-    /// charted, and a key that disappears reports null.
+    /// Keys are read once from the summary's value at creation time, so a change of keys rebuilds
+    /// these values; a key that disappears reports null.
     /// </summary>
     private static ChartValuesProperty GetSummaryValues(
         DataKeyInformationSet keyInformationSet,

@@ -42,8 +42,9 @@ public partial class HistogramDetailWindow {
                     }
 
                     // Every row takes its step start from the first series, assuming all series
-                    // share the same step count and boundaries; an empty StepValues throws here.
-                    var firstStepValue = v.StepValues[0];
+                    // share the same step count and boundaries; an empty StepValues gives the
+                    // header only.
+                    var firstStepValue = v.StepValues.FirstOrDefault() ?? [];
                     var stepDataRows = Enumerable.Range(0, firstStepValue.Length)
                         .Select(i => new StepDataRow(firstStepValue[i].StepStart, v.StepValues.Select(s => s[i].PixelCount).ToArray()))
                         .ToArray();

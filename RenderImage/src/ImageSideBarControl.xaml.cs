@@ -31,8 +31,8 @@ namespace RenderImage
         {
             var allImages = imageFileProperties.FileProperties;
             var selectorProperty = imageFileViewProperties.SideBarProperty.ImageSideBarSelectorProperty;
-            // Keeps the incoming selection only if it belongs to this file set, otherwise falls
-            // back to the first file; First throws when there are no files.
+            // Keeps an incoming selection only if it belongs to this file set; at first it otherwise
+            // falls back to the first file, and First throws when there are no files.
             var imageSelectProperty =
                 new ReactiveProperty<ImageFileProperty>(selectImageProperty.Value is not null &&
                                                         allImages.Contains(selectImageProperty.Value)
@@ -52,7 +52,7 @@ namespace RenderImage
             (
                 selectImageProperty.ValueChangedAsObservable().SubscribeWithCatch(image =>
                 {
-                    if (image is not null)
+                    if (image is not null && allImages.Contains(image))
                     {
                         imageSelectProperty.SetValue(image);
                     }

@@ -6,6 +6,7 @@ using OpenCvSharp.WpfExtensions;
 using ReactiveUtility;
 using ReactiveUnit = System.Reactive.Unit;
 using System.Reactive.Disposables;
+using System.Reactive.Linq;
 using System.Reactive.Subjects;
 using System.Windows;
 
@@ -172,7 +173,8 @@ public static class ImageSideBarControlBinderFactory
 	}
 
 	/// <summary>
-	/// Binds once to the selected file and does not follow selectedImage changes.
+	/// Rebinds to the file of each selected image, matched on cell path and display path; a
+	/// reprocess of the same file keeps the binding.
 	/// </summary>
 	private class ImageSideBarControlBinderImageProcess : IImageSideBarControlBinder
 	{
@@ -180,7 +182,11 @@ public static class ImageSideBarControlBinderFactory
 		{
 			var control = new ImageProcessEditControl();
 
-			return (control, control.Bind(imageFileViewProperties, selectedFile));
+			return (control, selectedImage.ValueChangedAsObservable()
+				.Select(select => imageFileProperties.FileProperties.First(f =>
+					f.CellPath.Equals(select.CellPath) && f.DisplayFilePath.Equals(select.DisplayFilePath)))
+				.DistinctUntilChanged()
+				.BindFromObservable(file => control.Bind(imageFileViewProperties, file)));
 		}
 
 
