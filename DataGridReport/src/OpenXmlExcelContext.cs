@@ -136,10 +136,10 @@ public class OpenXmlExcelContext : IDisposable
     public void SetCellValue(int rowIndex, int columnIndex, string value)
     {
         Cell cell = GetCell((uint)(rowIndex + 1), (uint)(columnIndex + 1));
-        // Any text that parses as a number is stored as a numeric cell. Everything else is stored
-        // as an inline string without using a shared string table.
-        if (double.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out double doubleValue)
-            || double.TryParse(value, out doubleValue))
+        // Text that parses as a finite number is stored as a numeric cell. Everything else, NaN and
+        // infinity included, is stored as an inline string without using a shared string table.
+        if ((double.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out double doubleValue)
+            || double.TryParse(value, out doubleValue)) && double.IsFinite(doubleValue))
         {
             cell.CellValue = new CellValue(doubleValue);
             cell.DataType = CellValues.Number;

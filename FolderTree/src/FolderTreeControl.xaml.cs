@@ -27,10 +27,10 @@ namespace FolderTree
                     {
                         var manualSelectedItems = folderPathProperty.SelectedItems.Value;
 
-                        // Items are display strings, so rows are matched back to nodes by index or
-                        // by string.
+                        // Each row is its own item showing the display name and holding its node,
+                        // so rows with the same name stay distinct.
                         this.ListBoxFolderTree.Items.Clear();
-                        foreach (var item in items) this.ListBoxFolderTree.Items.Add(item.GetDisplayName());
+                        foreach (var item in items) this.ListBoxFolderTree.Items.Add(new ListBoxItem { Content = item.GetDisplayName(), Tag = item });
 
                         // ToDictionary throws on duplicate keys, so every item needs a distinct
                         // path, folder flag and header.
@@ -58,15 +58,13 @@ namespace FolderTree
                         var selectedDictionary = selected.ToDictionary(s => s.GetFolderOrFileNodeKey());
 
                         // 絞り込み後の選択されているアイテムをListBoxの選択に追加
-                        var filtered = folderPathProperty.FilteredItems.Value
-                            .Where(t => selectedDictionary.ContainsKey(t.GetFolderOrFileNodeKey())).ToArray();
+                        var filtered = this.ListBoxFolderTree.Items.Cast<ListBoxItem>()
+                            .Where(row => selectedDictionary.ContainsKey(((FolderOrFileNodeValue)row.Tag).GetFolderOrFileNodeKey())).ToArray();
                         if (filtered.Any())
                         {
-                            // SelectedItems.Add goes by string, so two rows with identical display
-                            // names are ambiguous.
-                            foreach (var displayName in filtered.Select(s => s.GetDisplayName())) this.ListBoxFolderTree.SelectedItems.Add(displayName);
+                            foreach (var row in filtered) this.ListBoxFolderTree.SelectedItems.Add(row);
                             // 最初の選択アイテムを表示
-                            this.ListBoxFolderTree.ScrollIntoView(filtered.First().GetDisplayName());
+                            this.ListBoxFolderTree.ScrollIntoView(filtered.First());
                         }
                     }),
 
@@ -75,14 +73,10 @@ namespace FolderTree
                     .Where(_ => !lockScope.Lock)
                     .SubscribeWithCatch(_ =>
                     {
-                        // Each row index maps to a node in FilteredItems, which works only while
-                        // Items matches FilteredItems in order. A clicked row is found by its own
-                        // string, as rows may share a display name; a row selected above by name
-                        // falls back to the first row of that name.
-                        var selectedValues = ListBoxFolderTree.SelectedItems.Cast<object>()
-                            .Select(item => Enumerable.Range(0, ListBoxFolderTree.Items.Count).FirstOrDefault(i => ReferenceEquals(ListBoxFolderTree.Items[i], item), ListBoxFolderTree.Items.IndexOf(item)))
-                            .OrderBy(index => index)
-                            .Select(index => folderPathProperty.FilteredItems.Value[index])
+                        // Each selected row gives its own node, in list order.
+                        var selectedValues = ListBoxFolderTree.SelectedItems.Cast<ListBoxItem>()
+                            .OrderBy(ListBoxFolderTree.Items.IndexOf)
+                            .Select(row => (FolderOrFileNodeValue)row.Tag)
                             .ToArray();
 
                         // An empty list selection is not written back, so clearing the list keeps

@@ -31,8 +31,8 @@ public partial class ColumnOrRowEditControl : UserControl
     /// </summary>
     public IDisposable Bind(IReactiveProperty<string[]> namesProperty, IReactiveProperty<bool> showHeader, Func<int> getCurrentNameCount, ColumnOrRowNamesCandidate[] candidates)
     {
-        // Step buttons keep the count within 1 to 100, e.g. 100 plus one stays 100; typed counts
-        // on Enter or focus loss are not clamped.
+        // Step buttons and typed counts on Enter or focus loss keep the count within 1 to 100,
+        // e.g. 100 plus one stays 100.
         return new CompositeDisposable(
             Observable.Merge(
                     Observable
@@ -53,7 +53,7 @@ public partial class ColumnOrRowEditControl : UserControl
                             TextBoxValue
                                 .LostFocusAsObservable()
                                 .ToUnit())
-                        .Select(_ => int.TryParse(TextBoxValue.Text, CultureInfo.CurrentCulture, out var v) ? v : (int?)null))
+                        .Select(_ => int.TryParse(TextBoxValue.Text, CultureInfo.CurrentCulture, out var v) ? Math.Max(1, Math.Min(100, v)) : (int?)null))
                 .SubscribeWithCatch(mayBeNewCount =>
                 {
                     // Text that fails to parse yields null and leaves the names unchanged.

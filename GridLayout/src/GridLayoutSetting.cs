@@ -81,15 +81,14 @@ namespace GridLayout
         }
 
         /// <summary>
-        /// Compares the raw nullable flags, so a missing flag and an explicit true are not equal
-        /// even though both show the names.
+        /// Compares the flags as shown, so a missing flag and an explicit true are equal.
         /// </summary>
         protected bool Equals(GridLayoutSetting other)
         {
             return _columnNames.SequenceEqual(other._columnNames) &&
                    _rowNames.SequenceEqual(other._rowNames) &&
-                   _showColumnNames == other._showColumnNames &&
-                   _showRowNames == other._showRowNames;
+                   ShowColumnNames == other.ShowColumnNames &&
+                   ShowRowNames == other.ShowRowNames;
         }
 
         public override bool Equals(object? obj)
@@ -108,8 +107,8 @@ namespace GridLayout
             var hash = new HashCode();
             foreach (var name in _columnNames ?? Array.Empty<string>()) hash.Add(name);
             foreach (var name in _rowNames ?? Array.Empty<string>()) hash.Add(name);
-            hash.Add(_showColumnNames);
-            hash.Add(_showRowNames);
+            hash.Add(ShowColumnNames);
+            hash.Add(ShowRowNames);
             return hash.ToHashCode();
         }
 

@@ -56,14 +56,14 @@ namespace ImageDebugger
             gridCompare.Children.Add(singleControl);
 
             var currentPath = singleAllocateProperties.CurrentPathProperty.CurrentPath;
-            // With a null path the first control is shown; an unknown path gives null, so no
-            // control is shown.
+            // With a null or unknown path the first control is shown, as the list selects its
+            // first item then.
             var currentControlProperty = currentPath.MergeReadonlyReactiveProperty(bindableControls,
                 (p, controls) =>
                     p == null ? controls.FirstOrDefault() : controls.ToDictionary(c => getPath(c.Property), c => c)
                         .TryGetValue(p, out var b)
                         ? b
-                        : default(BindableControlWithProperty<TControl, TBind, TProperty>)
+                        : controls.FirstOrDefault()
             );
             // Holds at most one bound control, or an empty list when nothing is selected.
             var currentBindProperty = currentControlProperty.ToReadonlyReactivePropertyForDisposable(b =>

@@ -169,9 +169,13 @@ namespace ImageDebugger
 
             var size = cellGridLayoutGetter.GetDataGridSize();
 
-            // The inner grid is sized to the widest cell (most columns); MaxBy gives null on an
-            // empty list, hence the fallback.
-            var innerGridSize = sizes.MaxBy(s => s.Size.ColumnCount);
+            // The inner grid takes the most columns and the most rows over all cells, with the
+            // column headers of the widest cell and the row headers of the tallest; MaxBy gives
+            // null on an empty list, hence the fallback.
+            var widest = sizes.MaxBy(s => s.Size.ColumnCount);
+            var tallest = sizes.MaxBy(s => s.Size.RowCount);
+            var innerGridSize = widest is null || tallest is null ? null
+                : new DataGridHeaderAndSize(new DataGridSize(widest.Size.ColumnCount, tallest.Size.RowCount), widest.ColumnHeaders, tallest.RowHeaders);
 
             return new DataGridListValues(
                 files,

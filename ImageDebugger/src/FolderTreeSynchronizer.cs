@@ -1,5 +1,6 @@
 using ControlExtensions;
 using FolderTree;
+using ImageInterface;
 using ReactiveUtility;
 using System;
 using System.Linq;
@@ -30,11 +31,11 @@ namespace ImageDebugger
 							{
 								foreach (var p2 in folderTreeProperties.Where(p => !p.Equals(p1)))
 								{
-									// Matching is by Header only. Duplicate headers in the
-									// selection throw, and only nodes visible under the target's
-									// current filter can become selected.
-									var selectedByHeader = selectedItems.ToDictionary(s => s.Header, s => s);
-									var result = p2.FilteredItems.Value.Where(p => selectedByHeader.ContainsKey(p.Header)).ToArray();
+									// Matching is by the path below each folder's root, as the current
+									// path synchronization does, and only nodes visible under the
+									// target's current filter can become selected.
+									var selectedPaths = selectedItems.Select(s => GetPathFromRoot(p1, s)).ToHashSet();
+									var result = p2.FilteredItems.Value.Where(p => selectedPaths.Contains(GetPathFromRoot(p2, p))).ToArray();
 									p2.SelectedItems.SetValue(result);
 								}
 							}
@@ -42,6 +43,9 @@ namespace ImageDebugger
 						});
 				})
 			);
+
+			static string GetPathFromRoot(FolderTreeProperty folderTree, FolderOrFileNodeValue node) =>
+				new DisplayFilePath(node.Path, folderTree.FolderCellPath.Path, true).GetPathFromRoot();
 		}
 	}
 }

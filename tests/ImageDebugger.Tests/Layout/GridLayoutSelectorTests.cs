@@ -1,4 +1,6 @@
+using System.Text;
 using GridLayout;
+using Serializer;
 using Xunit;
 
 namespace ImageDebugger.Tests.Layout;
@@ -43,5 +45,14 @@ public class GridLayoutSelectorTests
     public void NoNamesPutsEveryCellInOneGroup()
     {
         Assert.Equal([["", "b", "a"]], Divide(GridLayoutSetting.Default, "b", "a"));
+    }
+
+    [Fact]
+    public void ALayoutSavedWithoutShowFlagsEqualsTheDefault()
+    {
+        using var saved = new MemoryStream(Encoding.UTF8.GetBytes("{\"ColumnNames\":[],\"RowNames\":[]}"));
+        var loaded = DataContractJsonExtensions.DeserializeJsonFromStream<GridLayoutSetting>(saved);
+        Assert.Equal(GridLayoutSetting.Default, loaded);
+        Assert.Equal(GridLayoutSetting.Default.GetHashCode(), loaded.GetHashCode());
     }
 }

@@ -106,6 +106,9 @@ public class ExcelExportTests
         var types = byColumn.Sheet.Descendants<Cell>().ToDictionary(c => c.CellReference!.Value!, c => c.DataType!.Value);
         Assert.Equal(CellValues.Number, types["A4"]);
         Assert.Equal(CellValues.String, types["B4"]);
+        // NaN parses but is no number a sheet holds, so it stays text.
+        var notFinite = SaveAndRead([65], [20], [new(0, 0, 1, 1, "NaN")]);
+        Assert.Equal(CellValues.String, notFinite.Sheet.Descendants<Cell>().Single().DataType!.Value);
 
         // Where the decimal separator is a comma and the dot groups thousands, dotted text keeps its value.
         var culture = CultureInfo.CurrentCulture;
